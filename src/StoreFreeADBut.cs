@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class StoreFreeADBut : MonoBehaviour
+{
+
+	void Start ()
+    {
+	
+	}
+
+    public void ShowBut()
+    {
+        if (ADManager.Instance().RewardedVideoReady())
+        {
+            ADManager.Instance().PlayRewardedVideo(delegate
+            {
+                QianDao.instance.avatar.sleep = 100;
+            });
+        }
+    }
+}
