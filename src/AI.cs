@@ -294,7 +294,7 @@ public class AI : MonoBehaviour
         if (timerID != _timerID)
             return;
         //记录退出时间
-        avatar.lastExitGameTime = (UInt64)WTime.instance.curTime;
+        avatar.lastExitGameTime = WTime.instance.curTime;
 
         //睡觉，停止心跳
         if (avatar.sleeping)

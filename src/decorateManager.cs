@@ -155,7 +155,7 @@ public class decorateManager : MonoBehaviour
         curShow = GameManager.Cur_scene - 1;
         curShow = curShow > scenes.Length - 1 ? 0 : curShow;
         showScene(curShow);
-        ItemShowRoot = storePanel.instance.装饰显示;
+        ItemShowRoot = storePanelGold.instance.装饰显示;
 
         开关 = ItemShowRoot.Find("开关");
         openImageTr = 开关.Find("打开");

@@ -129,6 +129,7 @@ public class uiManager : MonoBehaviour
 
     public void OldPlayerInit()
     {
+        PlayerPrefs.SetInt("isOldPlayer", 1); PlayerPrefs.SetInt("passNewPlayer", 1);
         newPlayerPanel.gameObject.SetActive(false);
         ui_right.instance.吃饭.gameObject.SetActive(true);
         ui_right.instance.玩耍.gameObject.SetActive(true);

@@ -1,0 +1,7 @@
+public enum E_effectProperity1
+{
+    健康值,
+    开心值,
+    睡眠值,
+    饱食度
+}

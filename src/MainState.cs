@@ -1,0 +1,10 @@
+public enum MainState
+{
+    Idel,
+    WanderAbout,
+    惊吓,
+    UP,
+    OP,
+    Run,
+    接货
+}

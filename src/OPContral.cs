@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// 猫的操作状态（睡觉、躺床上、洗澡、拉屎）：
+/// 进入操作时 AI 切到 OP 并播放该操作的动画，无 时回到空闲
+/// </summary>
+public class OPContral : MonoBehaviour
+{
+    OPName curOP = OPName.无;
+
+    public void changeOP(OPName op)
+    {
+        AI aI = GetComponent<AI>();
+        GetComponent<move>().init();
+        curOP = op;
+        if (op != OPName.无)
+        {
+            aI.changeMainState(MainState.OP);
+            reStartAnim();
+        }
+        else if (aI.mainState == MainState.OP)
+        {
+            aI.changeMainState(MainState.Idel);
+        }
+    }
+
+    /// <summary>
+    /// 重新播放当前操作的动画
+    /// </summary>
+    public void reStartAnim()
+    {
+        if (curOP != OPName.无)
+        {
+            GetComponent<AnimationCtrl>().showAnim(curOP.ToString());
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public enum ShinyType
+{
+    上厕所,
+    玩耍,
+    吃饭,
+    睡觉
+}

@@ -1,0 +1,5 @@
+public enum SubState
+{
+    无,
+    吃饭
+}

@@ -1,0 +1,8 @@
+public enum storeShowEnum
+{
+    eat,
+    drink,
+    gold,
+    decorate,
+    clothes
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.SpriteRenderer (engine not available here).
+namespace UnityEngine
+{
+    public class SpriteRenderer : Renderer
+    {
+    }
+}

@@ -1,0 +1,41 @@
+// Starts the game as the host does, on a save folder of its own.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly string saveDir = Path.Combine(Path.GetTempPath(), "catgame-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(saveDir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveDir);
+    }
+
+    protected static Avatar Player => (Avatar)GameManager.entityManager.Player;
+
+    /// <summary>A start of the game, as `dotnet run --project example` does it.</summary>
+    protected void Start()
+    {
+        Engine.Reset();
+        new GameObject("GameManager").AddComponent<GameManager>();
+        Engine.Run(1f);
+    }
+
+    /// <summary>Quits (saving), then starts again.</summary>
+    protected void Restart()
+    {
+        Engine.Quit();
+        Start();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        try { Directory.Delete(saveDir, true); } catch (IOException) { }
+    }
+}
