@@ -174,7 +174,7 @@ public class Avatar : AvatarBase {
             {
                 if (temp.itemCount < item.PileAmount)
                 {
-                    temp.itemCount++;
+                    temp.itemCount += item.itemCount;
                     isSame = true;
                     break;
                 }
@@ -221,7 +221,7 @@ public class Avatar : AvatarBase {
         { return false; }
         var template = readItemData.itemDataList["itemID", itemId + string.Empty][0];
         itemData newItem = (itemData)Util.CopyOjbect(template);
-        UseOverItem(newItem);
+        UseOverItem(localInventory["itemID", itemId + string.Empty][0]);
 
         addEffect(newItem);
         return true;

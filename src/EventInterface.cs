@@ -13,11 +13,10 @@ public static class EventInterface
         Dictionary<string, Action<Transform>> events = new Dictionary<string, Action<Transform>>();
         bool pressed;
 
+        //一个事件一个回调：再注册就替换，重开的界面不会重复回调
         public void Add(string evt, Action<Transform> cb)
         {
-            Action<Transform> old;
-            events.TryGetValue(evt, out old);
-            events[evt] = old + cb;
+            events[evt] = cb;
         }
 
         void call(string evt)

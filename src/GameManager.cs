@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
         Cur_scene = 0;
         WTime.GetInstance();
         timerManager.GetInstance();
+        GetInstance<ADManager>.Instance();
         audioManager.GetInstance().PlayMainMuisc();
         entityManager = new EntityManager();
 

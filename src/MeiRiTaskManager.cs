@@ -171,7 +171,7 @@ public class MeiRiTaskManager : MonoBehaviour {
 				avatar.AddGem(8);
 				break;
 			case MeiRiTaskJiangLiType.金币15个:
-				avatar.AddGem(15);
+				avatar.AddGolds(15);
 				break;
 			case MeiRiTaskJiangLiType.体力药1个:
 				avatar.GetItenByID(20003, 1);

@@ -7,9 +7,18 @@ using UnityEngine;
 public class OPContral : MonoBehaviour
 {
     OPName curOP = OPName.无;
+    /// <summary>
+    /// 猫进去做操作的家具（浴缸），换操作时猫出来
+    /// </summary>
+    public OPSetBase opSet;
 
     public void changeOP(OPName op)
     {
+        if (opSet != null)
+        {
+            opSet.CatLeaveOP();
+            opSet = null;
+        }
         AI aI = GetComponent<AI>();
         GetComponent<move>().init();
         curOP = op;

@@ -14,7 +14,7 @@ public class StoreFreeADBut : MonoBehaviour
         {
             ADManager.Instance().PlayRewardedVideo(delegate
             {
-                QianDao.instance.avatar.sleep = 100;
+                ((Avatar)GameManager.entityManager.Player).sleep = 100;
             });
         }
     }

@@ -35,10 +35,13 @@ public class catProperity : MonoBehaviour
     }
 
     /// <summary>
-    /// 小游戏玩完，按该游戏的事件改变属性
+    /// 小游戏玩完，按该游戏的事件改变属性（挤牛奶由 MilkPanel 自己记过了）
     /// </summary>
     public void playMiniGameOver(eventname eventname)
     {
-        Util.DoEvent(avatar, eventname, 1);
+        if (eventname != eventname.挤牛奶)
+        {
+            Util.DoEvent(avatar, eventname, 1);
+        }
     }
 }

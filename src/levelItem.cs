@@ -39,7 +39,7 @@ public class levelItem : MonoBehaviour {
 	public void SetItem(int level){
 		ArrayList item1 = readLevelData.getInfo (level);
 		for (int i = 0; i < 2; i++) {
-			string str = item1 [0].ToString ();
+			string str = item1 [i].ToString ();
 			if (str != "null") {
 			
 				string[] s = str.Split ('|');

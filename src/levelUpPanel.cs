@@ -36,7 +36,7 @@ public class levelUpPanel : uiPanelBase
         levelText.text = avatar.level + string.Empty;
         SetItem(avatar.level);
 
-        avatar.coin += goldCount;
+        avatar.coin += goldCount = GameData.GetLevelUpGold(avatar.level);
         if (itemID1 != 0)
         {
             avatar.GetItenByID(itemID1, itemCount1);

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// 方块消除小游戏：把下面的三块（xiaochuItem）拖到 8x8 的格子（xiaochuGird）里，
-/// 放满的行和列消掉得分，每消一行得一个金币；三块都放完再发三块，哪块都放不下或时间到就结束
+/// 放满的行和列消掉得分；三块都放完再发三块，哪块都放不下就结束，按分数给金币和能量（Data/cqpipiminigamejiangli 第 9 行）
 /// </summary>
-public class xiaochuPanel : uiPanelBase
+public class xiaochuPanel : MonoBehaviour
 {
     const int size = 8;
     //15种方块，每格写成 行*10+列（以左上角为原点）
@@ -17,8 +18,16 @@ public class xiaochuPanel : uiPanelBase
 
     public Transform girdRoot;
     public Transform itemRoot;
-    public Transform puseBtn;
-    public miniGameUICon _miniGameUICon;
+    public Text gameScoreText;
+    public Text getGoldText;
+    public Text getOilText;
+    public Text hightScore;
+    public Text nowSocre;
+    public GameObject jsroot;
+    public GameObject pausePanel;
+    public GameObject overPanel;
+    public GameObject updateHightScore;
+    public Button DoubleBtn;
     //做延时动画用的物体
     public GameObject timeGo;
 
@@ -29,26 +38,22 @@ public class xiaochuPanel : uiPanelBase
     public xiaochuItem selectXCItem;
     //鼠标在格子上（格子和方块设置；松手时格子已先收到离开，所以放下看 nowIndex，它在离开 0.05 秒后才变 9999）
     public bool b1;
+    public int score;
 
-    const float gameTime = 180;
+    string saveKey = "xcsave";
+    string[] pipiboxlist;
     xiaochuGird[] girds = new xiaochuGird[size * size];
     //每格放的颜色，0 为空
     int[] girdType = new int[size * size];
     xiaochuItem[] items = new xiaochuItem[3];
     Avatar avatar;
-    int timerID;
-    float cur_PlayTime;
-    int score;
-    int milkCount;
     bool isOver;
 
-    public override void Start()
+    void Start()
     {
+        TDGManager.GetInstance().OnBegin("小游戏消除");
+        pipiboxlist = Resources.Load<TextAsset>("Data/cqpipiminigamejiangli").text.Split('\n');
         avatar = (Avatar)GameManager.entityManager.Player;
-        showUIHeidScene = true;
-        base.Start();
-        EventInterface.AddOnEvent(puseBtn, Click);
-        _miniGameUICon.SetGameTime(gameTime);
         for (int i = 0; i < girds.Length; i++)
         {
             Transform tr = i < girdRoot.childCount ? girdRoot.GetChild(i) : Instantiate(girdRoot.GetChild(0), girdRoot);
@@ -63,27 +68,25 @@ public class xiaochuPanel : uiPanelBase
             items[i].xcPanel = this;
         }
         //等方块们记下自己的起始位置后再开始
-        Invoke("initGame", 0.1f);
+        Invoke("Init", 0.1f);
     }
 
-    void initGame()
+    void OnDestroy()
     {
-        if (timerID != 0)
-        {
-            timerManager.GetInstance().cancelTimer(transform, timerID);
-        }
+        TDGManager.GetInstance().OnCompleted("小游戏消除");
+    }
+
+    void Init()
+    {
         isOver = false;
-        cur_PlayTime = 0;
         score = 0;
-        milkCount = 0;
-        _miniGameUICon.initData();
+        gameScoreText.text = score.ToString();
         for (int i = 0; i < girds.Length; i++)
         {
             girdType[i] = 0;
             girds[i].Init();
         }
         NewItems();
-        timerID = timerManager.GetInstance().addTimer(transform, 0, 0.2f, heartbeat);
     }
 
     void NewItems()
@@ -170,7 +173,7 @@ public class xiaochuPanel : uiPanelBase
         NewItems();
     }
 
-    //放满的行和列一起消掉，每行10分一个金币
+    //放满的行和列一起消掉，每行10分
     void ClearLines()
     {
         List<int> clear = new List<int>();
@@ -198,15 +201,13 @@ public class xiaochuPanel : uiPanelBase
             girds[i].OkAni();
         }
         AddScore(lines * 10);
-        milkCount += lines;
-        _miniGameUICon.addMilkCount(lines);
         KBEngine.Event.fireOut("catAnimShowCb", "get");
     }
 
     void AddScore(int n)
     {
         score += n;
-        _miniGameUICon.addScore(n);
+        gameScoreText.text = score.ToString();
     }
 
     /// <summary>
@@ -229,44 +230,97 @@ public class xiaochuPanel : uiPanelBase
     {
         if (isOver) return;
         isOver = true;
-        timerManager.GetInstance().cancelTimer(transform, timerID);
-        timerID = 0;
-        avatar.happy += milkCount;
-        avatar.coin += milkCount;
-        PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey),
-            PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey)) + milkCount);
-        avatar.writeToDB(null);
-        _miniGameUICon.gameOver();
-    }
-
-    void heartbeat(int _timerID, object[] args)
-    {
-        cur_PlayTime += 0.2f;
-        _miniGameUICon.gameUpdata(0.2f);
-        if (cur_PlayTime >= gameTime)
+        avatar.happy += score / 20;
+        if (GetInstance<ADManager>.Instance().RewardedVideoReady())
         {
-            Over();
+            DoubleBtn.gameObject.SetActive(true);
+            EventInterface.AddOnEvent(DoubleBtn.transform, DoubleGold);
+        }
+        else
+        {
+            DoubleBtn.gameObject.SetActive(false);
+        }
+        int hightscore = PlayerPrefs.GetInt(saveKey + "hightscore");
+        updateHightScore.SetActive(score > hightscore);
+        if (score > hightscore)
+        {
+            hightscore = score;
+            PlayerPrefs.SetInt(saveKey + "hightscore", score);
+        }
+        nowSocre.text = score.ToString();
+        hightScore.text = hightscore.ToString();
+        getGoldText.text = GetGoldCount().ToString();
+        getOilText.text = GetOilCount().ToString();
+        Pay();
+        pausePanel.SetActive(false);
+        overPanel.SetActive(true);
+        jsroot.SetActive(true);
+        if (GetInstance<ADManager>.Instance().InterstitialReady())
+        {
+            TDGManager.GetInstance().AddEvent("小游戏结算界面");
+            GetInstance<ADManager>.Instance().showInter();
         }
     }
 
-    void Click(Transform tr)
+    //金币能量记进玩家和每日任务
+    void Pay()
     {
-        audioManager.GetInstance().PlayButtonClick();
-        _miniGameUICon.showPause();
+        string day = "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey);
+        PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + day, PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + day) + GetGoldCount());
+        PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetOilKey + day, PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetOilKey + day) + GetOilCount());
+        avatar.coin += GetGoldCount();
+        avatar.oil += GetOilCount();
+        avatar.writeToDB();
     }
 
-    public void reStartGame()
+    public void DoubleGold(Transform go)
     {
-        initGame();
+        GetInstance<ADManager>.Instance().PlayRewardedVideo(() =>
+        {
+            TDGManager.GetInstance().AddEvent("小游戏奖励翻倍");
+            DoubleBtn.gameObject.SetActive(false);
+            Pay();
+        });
+    }
+
+    int GetGoldCount()
+    {
+        return score / int.Parse(pipiboxlist[9].Split('\t')[1]);
+    }
+
+    int GetOilCount()
+    {
+        return score / int.Parse(pipiboxlist[9].Split('\t')[2]);
+    }
+
+    public void Pause()
+    {
+        audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
+        Time.timeScale = 0;
+        pausePanel.SetActive(true);
+        overPanel.SetActive(false);
+        pausePanel.transform.Find("curScore").GetComponent<Text>().text = score.ToString();
+        pausePanel.transform.Find("maxScore").GetComponent<Text>().text = PlayerPrefs.GetInt(saveKey + "hightscore").ToString();
+        jsroot.SetActive(true);
+    }
+
+    public void PauseHide()
+    {
+        audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
+        Time.timeScale = 1;
+        jsroot.SetActive(false);
     }
 
     public void GoHome()
     {
+        audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
+        Time.timeScale = 1;
         Destroy(gameObject);
     }
 
-    public void GoOnGame()
+    public void ResGame()
     {
-        timerManager.GetInstance().RestartTimer(transform, timerID);
+        PauseHide();
+        Init();
     }
 }

@@ -282,7 +282,7 @@ namespace UnityEngine
             });
         }
 
-        // The pointer moves by d over those seconds' frames; a drag begins on the first and last runs on the last; the press then gives no click.
+        // The pointer moves by d over those seconds' frames; a drag begins on the first, at the press point, and last runs on the last; the press then gives no click.
         static void Slide(Vector3 d, float seconds, Action last)
         {
             Vector3 start = Input.mousePosition;
@@ -294,9 +294,6 @@ namespace UnityEngine
                 bool first = i == 1, end = i == n;
                 Frame(() =>
                 {
-                    Input.mousePosition = at;
-                    pointer.delta = new Vector2(at.x - pointer.position.x, at.y - pointer.position.y);
-                    pointer.position = at;
                     if (first && dragged != null)
                     {
                         if (pressed != dragged)
@@ -307,6 +304,9 @@ namespace UnityEngine
                         dragging = true;
                         Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(pointer));
                     }
+                    Input.mousePosition = at;
+                    pointer.delta = new Vector2(at.x - pointer.position.x, at.y - pointer.position.y);
+                    pointer.position = at;
                     if (dragging) Execute<IDragHandler>(dragged, h => h.OnDrag(pointer));
                     if (end) last?.Invoke();
                 });

@@ -61,7 +61,7 @@ namespace UnityEngine
                 if (g.name != parts[0]) continue;
                 Transform t = g.transform;
                 int i = 1;
-                for (Transform next; i < parts.Length && (next = t.children.FirstOrDefault(c => c.name == parts[i] && c.gameObject.self)) != null; i++) t = next;
+                for (Transform next; i < parts.Length && (next = Named(t, parts[i])) != null; i++) t = next;
                 if (i == parts.Length) return t.gameObject;
                 if (maker == null && t.gameObject.placeholder)
                 {
@@ -71,6 +71,14 @@ namespace UnityEngine
             }
             Transform made = make && maker != null ? maker.Find(rest) : null;
             return made != null && made.gameObject.activeInHierarchy ? made.gameObject : null;
+        }
+
+        // The active child of that name; "name#k" (for host paths): the k-th of them from 0, as Show lists them.
+        static Transform Named(Transform t, string part)
+        {
+            int k = part.LastIndexOf('#'), n = 0;
+            if (k < 0 || !int.TryParse(part.Substring(k + 1), out n)) k = part.Length;
+            return t.children.Where(c => c.name == part.Substring(0, k) && c.gameObject.self).ElementAtOrDefault(n);
         }
 
         // Active objects depth first, in sibling order.

@@ -90,9 +90,14 @@ namespace UnityEngine
             }
         }
 
-        // ["Script.Method", arg?]: that public method of the script's component at the root, else the first below it.
+        // ["Script.Method", arg?]: that public method of the script's component at the root, else the first below it; [[call], [call]...]: each in turn.
         void Wire(Component source, string member, JsonElement call)
         {
+            if (call[0].ValueKind == JsonValueKind.Array)
+            {
+                foreach (JsonElement c in call.EnumerateArray()) Wire(source, member, c);
+                return;
+            }
             string[] sm = call[0].GetString().Split('.');
             Type t = Script(sm[0], false) ?? throw Error("no script " + sm[0]);
             Component target = Tree(root).Select(g => g.components.FirstOrDefault(t.IsInstanceOfType)).FirstOrDefault(c => c != null) ?? throw Error("no " + sm[0] + " in the prefab");

@@ -1,4 +1,4 @@
-// Part of the stand-in for Unity's persistent event listeners (engine not available here): an event set in a prefab description calls Script.Method(arg); copies follow Instantiate.
+// Part of the stand-in for Unity's persistent event listeners (engine not available here): an event set in a prefab description calls Script.Method(arg); copies follow Instantiate (object arguments too).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -35,7 +35,7 @@ namespace UnityEngine
         internal void CopyTo(Dictionary<Object, Object> map)
         {
             Object t;
-            new Wire((Component)map[source], member, map.TryGetValue(target, out t) ? (Component)t : target, method, args);
+            new Wire((Component)map[source], member, map.TryGetValue(target, out t) ? (Component)t : target, method, args == null ? null : Array.ConvertAll(args, a => a is Object o && map.TryGetValue(o, out Object c) ? c : a));
         }
 
         void Fire()
