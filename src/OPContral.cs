@@ -26,6 +26,16 @@ public class OPContral : MonoBehaviour
         {
             aI.changeMainState(MainState.OP);
             reStartAnim();
+            if (op == OPName.拉屎)
+            {
+                //拉完：排泄恢复，记每日任务，回到空闲
+                timerManager.GetInstance().addTimer(GetComponent<AnimationCtrl>().GetAnimTime(), (id, o) =>
+                {
+                    Util.DoEvent(aI.avatar, eventname.上厕所);
+                    PlayerPrefs.SetInt(MeiRiTaskManager.instance.shangcesuoKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), 1);
+                    aI.ChangeOP(OPName.无);
+                });
+            }
         }
         else if (aI.mainState == MainState.OP)
         {

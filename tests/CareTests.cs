@@ -280,4 +280,28 @@ public class CareTests : GameTest
         Assert.NotEqual(washed, Player.lastClearnHandTime);
         Assert.Equal(1, PlayerPrefs.GetInt(TaskKey(MeiRiTaskManager.instance.xishouKey)));
     }
+
+    [Fact]
+    public void TheToiletRestoresHerAndSetsTheToiletTask()
+    {
+        NewPlayer();
+        Player.GetItenByID(10000);
+        Player.shit = 20;
+        Restart();
+        AI ai = Player.OBJ.GetComponent<AI>();
+        Assert.True(ai.isCurNeed(Needs.要拉屎));
+        Engine.Tap("scene1/马桶");
+        Assert.Equal(OPName.拉屎, ai.curOPName);
+        Assert.Equal(20, Player.shit);
+
+        Engine.Run(2f);
+        Assert.Equal(OPName.无, ai.curOPName);
+        Assert.Equal(MainState.Idel, ai.mainState);
+        Assert.Equal(100, Player.shit);
+        Assert.Equal(1, PlayerPrefs.GetInt(TaskKey(MeiRiTaskManager.instance.shangcesuoKey)));
+        Tap("Canvas/吃饭");
+        Tap("scene2/冰箱");
+        Tap(Eat + "/content/0/itemShowImage");
+        Assert.Equal(0, Count(10000));
+    }
 }
