@@ -173,7 +173,7 @@ public class xiaochuPanel : MonoBehaviour
         NewItems();
     }
 
-    //放满的行和列一起消掉，每行10分
+    //放满的行和列一起消掉，每条10分
     void ClearLines()
     {
         List<int> clear = new List<int>();
