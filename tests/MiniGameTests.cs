@@ -53,11 +53,11 @@ public class MiniGameTests : GameTest
         return found;
     }
 
-    // waits for a swimming fish matching the pattern, drops the hook and the fish touches it
+    // waits for a swimming fish matching the pattern (the rarest, fish 10, comes about once a minute: wait long enough to be sure), drops the hook and the fish touches it
     static string Catch(string pattern)
     {
         List<string> fish = Under(F, pattern).Where(p => p.Contains("FishRoot")).ToList();
-        for (int i = 0; i < 1000 && fish.Count == 0; i++)
+        for (int i = 0; i < 10000 && fish.Count == 0; i++)
         {
             Engine.Run(0.2f);
             fish = Under(F, pattern).Where(p => p.Contains("FishRoot")).ToList();
@@ -257,6 +257,8 @@ public class MiniGameTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown(Fr + "settingPanel"));
         Engine.Run(4f);
+        // the first fruit may be the bomb, hidden behind its warning for 1.5 s; the next one (never a second bomb) falls 1 s later
+        for (int i = 0; i < 10 && Under(Fr + "pos/", @"^\d ").Count == 0; i++) Engine.Run(0.2f);
         Assert.NotEmpty(Under(Fr + "pos/", @"^\d "));
 
         Engine.Tap(Fr + "returnBtn");
