@@ -10,24 +10,6 @@ public class CareTests : GameTest
     const string Wash = "Canvas-EffectUI/Root/WashHandsPanel";
     const string Tub = "scene1/浴缸";
 
-    void NewPlayer()
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-    }
-
-    void Tap(string path)
-    {
-        Engine.Tap(path);
-        Engine.Run(1f);
-    }
-
-    int Count(int itemID)
-    {
-        return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
-    }
-
     static string TaskKey(string key)
     {
         return key + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey);

@@ -12,8 +12,6 @@ public class DailyTests : GameTest
 
     static float SignInY => GameObject.Find("Canvas/ggTr").transform.localPosition.y;
 
-    static int Count(int itemID) => Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
-
     static int Owned => Player.buyDecorateItemList.Count + Player.buyClothesItemList.Count;
 
     // The save's day keys say yesterday (the last sign-in `ago` days back, after `streak` days in a row);

@@ -1,6 +1,7 @@
 // Starts the game as the host does, on a save folder of its own.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,27 @@ public abstract class GameTest : IDisposable
     {
         Engine.Quit();
         Start();
+    }
+
+    /// <summary>A new player's start, past the new-player panel.</summary>
+    protected void NewPlayer()
+    {
+        Start();
+        Engine.Tap("Canvas/newPlayerPanel/startBtn");
+        Engine.Run(1f);
+    }
+
+    /// <summary>A tap, then a second of frames.</summary>
+    protected static void Tap(string path)
+    {
+        Engine.Tap(path);
+        Engine.Run(1f);
+    }
+
+    /// <summary>How many of that item the inventory holds.</summary>
+    protected static int Count(int itemID)
+    {
+        return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
     }
 
     public void Dispose()

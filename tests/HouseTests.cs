@@ -6,19 +6,6 @@ public class HouseTests : GameTest
 {
     static AI Cat => Player.OBJ.GetComponent<AI>();
 
-    void NewPlayer()
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-    }
-
-    void Tap(string path)
-    {
-        Engine.Tap(path);
-        Engine.Run(1f);
-    }
-
     // the floor on screen and the cat on it
     static void OnFloor(int n)
     {

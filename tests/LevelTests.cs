@@ -7,18 +7,6 @@ public class LevelTests : GameTest
 {
     const string Row = "Canvas/levelShowPanel/infinityScrollView/levelItemShow(Clone)/";
 
-    void NewPlayer()
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-    }
-
-    static int Count(int itemID)
-    {
-        return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
-    }
-
     [Fact]
     public void HudFollowsTheCatsValuesAndItsCoinsOpenTheGoldStore()
     {

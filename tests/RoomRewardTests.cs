@@ -7,13 +7,6 @@ public class RoomRewardTests : GameTest
     const string Wheel = "Canvas/zhuanpanPanel/";
     const string Rocket = "Canvas/huojianPanel/";
 
-    void NewPlayer()
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-    }
-
     // floors go up with the right arrow, down with the left one (1 → 6 → 5)
     static void Go(string arrow, int taps)
     {
@@ -22,11 +15,6 @@ public class RoomRewardTests : GameTest
             Engine.Tap("Canvas/" + arrow);
             Engine.Run(0.6f);
         }
-    }
-
-    static int Count(int itemID)
-    {
-        return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
     }
 
     static int TaskKey(string key)

@@ -11,29 +11,13 @@ public class StoreTests : GameTest
     const string DecoInfo = Store + "/装饰显示";
     const string Clothes = Store + "/root/服装";
 
-    // a new player; a higher level is set in the save (restarting skips the level-up panel), with 500 coins
-    void NewPlayer(int level = 1)
+    // a new player at a higher level, set in the save (restarting skips the level-up panel), with 500 coins
+    void NewPlayer(int level)
     {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-        if (level > 1)
-        {
-            Player.level = level;
-            Restart();
-            Player.coin = 500;
-        }
-    }
-
-    void Tap(string path)
-    {
-        Engine.Tap(path);
-        Engine.Run(1f);
-    }
-
-    int Count(int itemID)
-    {
-        return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
+        NewPlayer();
+        Player.level = level;
+        Restart();
+        Player.coin = 500;
     }
 
     [Fact]
