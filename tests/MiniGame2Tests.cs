@@ -267,6 +267,14 @@ public class MiniGame2Tests : GameTest
         return fits ? cells : null;
     }
 
+    // the full lines once `cells` are filled too
+    static int Lines(bool[] full, List<int> cells)
+    {
+        bool[] f = full.Select((x, i) => x || cells.Contains(i)).ToArray();
+        return Enumerable.Range(0, 8).Count(r => Enumerable.Range(0, 8).All(k => f[r * 8 + k]))
+            + Enumerable.Range(0, 8).Count(k => Enumerable.Range(0, 8).All(r => f[r * 8 + k]));
+    }
+
     [Fact]
     public void BlockPuzzlePlacesDraggedPiecesClearsFullLinesAndEndsWhenNoneFits()
     {
@@ -283,14 +291,13 @@ public class MiniGame2Tests : GameTest
         {
             string grid = Engine.Show(p + "girdRoot");
             bool[] full = Enumerable.Range(0, 64).Select(i => Regex.IsMatch(grid, @"^  " + i + @"\n    \d", RegexOptions.Multiline)).ToArray();
+            // of the pieces shown and the places they fit, the first that fills the most lines
             var piece = Enumerable.Range(0, 3).Where(i => Shown(p + "itemRoot/" + i))
                 .Select(i => (i, shape: int.Parse(Regex.Match(Engine.Show(p + "itemRoot/" + i), @"^  (\d+)$", RegexOptions.Multiline).Groups[1].Value)))
-                .Select(x => (x.i, x.shape, at: Enumerable.Range(0, 64).FirstOrDefault(at => Cells(full, x.shape, at) != null, -1)))
-                .First(x => x.at >= 0);
+                .SelectMany(x => Enumerable.Range(0, 64).Where(at => Cells(full, x.shape, at) != null).Select(at => (x.i, x.shape, at)))
+                .OrderByDescending(x => Lines(full, Cells(full, x.shape, x.at))).First();
             List<int> cells = Cells(full, piece.shape, piece.at);
-            cells.ForEach(x => full[x] = true);
-            int clear = Enumerable.Range(0, 8).Count(r => Enumerable.Range(0, 8).All(k => full[r * 8 + k]))
-                + Enumerable.Range(0, 8).Count(k => Enumerable.Range(0, 8).All(r => full[r * 8 + k]));
+            int clear = Lines(full, cells);
             Engine.Drag(p + "itemRoot/" + piece.i, p + "girdRoot/" + piece.at, 0.1f);
             Engine.Run(0.2f);
             score += cells.Count + 10 * clear;
