@@ -224,7 +224,8 @@ public class RoomRewardTests : GameTest
     {
         NewPlayer();
         Go("左移动", 2);
-        Assert.Contains("syText \"120:0\"", Engine.Show("scene5/南瓜地"));
+        // the patch counts down on the real clock, from two hours
+        Assert.Matches("syText \"1(20:0|19:\\d+)\"", Engine.Show("scene5/南瓜地"));
         Assert.DoesNotContain("getBtn", Engine.Show("scene5/南瓜地"));
 
         PlayerPrefs.SetInt("nanguatime0", 1);
@@ -236,7 +237,7 @@ public class RoomRewardTests : GameTest
         Assert.Equal(1, TaskKey(MeiRiTaskManager.instance.getNanGuaKey));
         Assert.Contains("showInterteristalAd", Toutiao.TT_AD.calls);
         string patch = Engine.Show("scene5/南瓜地");
-        Assert.Matches("syText \"1(20:0|19:59)\"", patch);
+        Assert.Matches("syText \"1(20:0|19:\\d+)\"", patch);
         Assert.DoesNotContain("getBtn", patch);
     }
 
