@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,28 @@ public abstract class GameTest : IDisposable
     protected static int Count(int itemID)
     {
         return Player.localInventory["itemID", itemID + ""].Sum(i => i.itemCount);
+    }
+
+    /// <summary>A new player opens that game from the games panel.</summary>
+    protected void OpenMiniGame(string button)
+    {
+        NewPlayer();
+        Engine.Tap("Canvas/gameBtn");
+        Engine.Run(0.5f);
+        Engine.Tap("Canvas/MiNiGamePanel/" + button);
+        Engine.Run(0.5f);
+    }
+
+    /// <summary>The first text shown under that path.</summary>
+    protected static string Text(string path) => Regex.Match(Engine.Show(path), "\"(.*)\"").Groups[1].Value;
+
+    protected static int Num(string path) => int.Parse(Text(path));
+
+    /// <summary>Whether that path is on screen (active).</summary>
+    protected static bool Shown(string path)
+    {
+        try { Engine.Show(path); return true; }
+        catch (ArgumentException) { return false; }
     }
 
     public void Dispose()

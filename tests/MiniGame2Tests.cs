@@ -8,27 +8,6 @@ using Xunit;
 // Fly swatting, link-up, card flip, block puzzle and tree climbing, opened from the games panel and played by taps, drags and keys.
 public class MiniGame2Tests : GameTest
 {
-    void Open(string button)
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-        Engine.Tap("Canvas/gameBtn");
-        Engine.Run(0.5f);
-        Engine.Tap("Canvas/MiNiGamePanel/" + button);
-        Engine.Run(0.5f);
-    }
-
-    static string Text(string path) => Regex.Match(Engine.Show(path), "\"(.*)\"").Groups[1].Value;
-
-    static int Num(string path) => int.Parse(Text(path));
-
-    static bool Shown(string path)
-    {
-        try { Engine.Show(path); return true; }
-        catch (ArgumentException) { return false; }
-    }
-
     // today's mini-game gold or oil for the daily tasks
     static int Task(bool gold)
     {
@@ -57,7 +36,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void FlySwattingScoresSwatsAndBossesAndPaysWhenAFlyGetsThrough()
     {
-        Open("paichangyingGameBtn");
+        OpenMiniGame("paichangyingGameBtn");
         string p = "Canvas/paichangyingPanel/", o = p + "jsroot/overPanel/";
         Engine.Run(3f);
         Engine.Tap(p + "pauseBtn");
@@ -89,7 +68,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void ReviveAndDoubleEachWorkOnceAfterARewardedAd()
     {
-        Open("paichangyingGameBtn");
+        OpenMiniGame("paichangyingGameBtn");
         string p = "Canvas/paichangyingPanel/", o = p + "jsroot/overPanel/";
         Engine.Run(3f);
         Swat(p, 5, false);
@@ -160,7 +139,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void LinkUpJoinsPairsToAWinAndRunsOutOfTimeOnTheNextLevel()
     {
-        Open("lianliankanBtn");
+        OpenMiniGame("lianliankanBtn");
         string p = "Canvas/lianliankanPanel/", w = p + "jsroot/winPanel/";
         Player.happy = 50;
         Engine.Tap(p + "selectRoot/1");
@@ -212,7 +191,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void CardFlipShowsFacesKeepsPairsOpenAndPaysTheClearedBoard()
     {
-        Open("fantuxingGameBtn");
+        OpenMiniGame("fantuxingGameBtn");
         string p = "Canvas/fantuxingPanel/", c = p + "startRoot/1/";
         Engine.Tap(p + "selectRoot/1");
         Player.happy = 50;
@@ -278,7 +257,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void BlockPuzzlePlacesDraggedPiecesClearsFullLinesAndEndsWhenNoneFits()
     {
-        Open("xiaochuGameBtn");
+        OpenMiniGame("xiaochuGameBtn");
         string p = "Canvas/xiaochuPanel/";
         Engine.Run(0.5f);
         int coin = Player.coin, oil = Player.oil, score = 0, lines = 0;
@@ -320,7 +299,7 @@ public class MiniGame2Tests : GameTest
     [Fact]
     public void TreeClimbingJumpsByButtonsAndKeysPicksUpTimeAndEndsOnTheWrongSide()
     {
-        Open("pashuGameBtn");
+        OpenMiniGame("pashuGameBtn");
         string p = "Canvas/pashuPanel/", map = p + "mapRoot/";
         int coin = Player.coin, oil = Player.oil, row = 0;
         float t = 0.5f;

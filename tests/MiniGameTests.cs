@@ -13,30 +13,7 @@ public class MiniGameTests : GameTest
 
     public void Exited() { exits++; }
 
-    void Open(string button)
-    {
-        Start();
-        Engine.Tap("Canvas/newPlayerPanel/startBtn");
-        Engine.Run(1f);
-        Engine.Tap("Canvas/gameBtn");
-        Engine.Run(0.5f);
-        Engine.Tap("Canvas/MiNiGamePanel/" + button);
-        Engine.Run(0.5f);
-    }
-
-    static string Text(string path) => Regex.Match(Engine.Show(path), "\"(.*)\"").Groups[1].Value;
-
-    static int Num(string path) => int.Parse(Text(path));
-
-    static bool Shown(string path)
-    {
-        try { Engine.Show(path); return true; }
-        catch (ArgumentException) { return false; }
-    }
-
     static int Key(string key) => PlayerPrefs.GetInt(key + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey));
-
-    static int Items(int id) => Player.localInventory["itemID", id + ""].Sum(i => i.itemCount);
 
     // paths of the shown objects under root (a path ending in '/') whose name and text match
     static List<string> Under(string root, string pattern)
@@ -72,7 +49,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void FishingScoresCaughtFishPaysTheSideTaskAndTheBadCatchEndsWithPay()
     {
-        Open("fishGameBtn");
+        OpenMiniGame("fishGameBtn");
         Engine.Run(3f);
         Player.happy = 0;
         int coin = Player.coin, exp = Player.exp, gold = Key("miniGoldTaskJl");
@@ -89,7 +66,7 @@ public class MiniGameTests : GameTest
         score = Num(F + "ui/scoreText");
         int milk = score / 20 + (goldReward ? 50 : 0);
         Assert.Equal(milk, Num(F + "ui/milkCountText"));
-        Assert.Equal(goldReward ? 0 : 2, Items(10029));
+        Assert.Equal(goldReward ? 0 : 2, Count(10029));
 
         Catch(@"^11\(Clone\)");
         Assert.Equal(score, Num(F + "settingPanel/over/score"));
@@ -106,7 +83,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void FruitBasketDragsInItsRangeFiveFruitsMakeAMilkAndTheBombEndsWithPay()
     {
-        Open("frutGameBtn");
+        OpenMiniGame("frutGameBtn");
         Engine.Run(4f);
         Engine.Drag(Fr + "lanzi", 1000, 0);
         Assert.Equal(400, GameObject.Find(Fr + "lanzi").transform.localPosition.x);
@@ -140,7 +117,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void MilkingLitTeatsFillsBucketsAndTheEndPutsTheMilkInTheInventory()
     {
-        Open("milkGameBtn");
+        OpenMiniGame("milkGameBtn");
         Engine.Drag(M + "naidi/1", 0, -50, 0.1f);
         Assert.Equal(0, Num(M + "scoreText"));
         Engine.Run(2.5f);
@@ -159,7 +136,7 @@ public class MiniGameTests : GameTest
 
         Assert.Equal(score, Num(M + "settingPanel/over/score"));
         Assert.Equal(2, Num(M + "settingPanel/over/gold"));
-        Assert.Equal(2, Items(10023));
+        Assert.Equal(2, Count(10023));
         Assert.Equal(16, Player.happy);
         Assert.Equal(exp + 5, Player.exp);
         Assert.Equal(1, Key("jinaikey"));
@@ -168,7 +145,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void PianoAnimalTabsKeysPlayAndLeavingPaysHappinessAndTheTask()
     {
-        Open("pianoGameBtn");
+        OpenMiniGame("pianoGameBtn");
         Assert.False(Shown("Canvas"));
         Assert.Equal(1, Key("gangqignkey"));
         Assert.True(Shown(Pi + "dog/7"));
@@ -195,7 +172,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void JigsawPiecesOnTheirSlotsFinishThePictureMarkTheLevelAndPay()
     {
-        Open("PTGameBtn");
+        OpenMiniGame("PTGameBtn");
         Engine.Tap(Pt + "startPanel/2");
         Engine.Run(4f);
         Player.happy = 0;
@@ -227,7 +204,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void DoubleButtonAfterAnAdPaysTheCoinsAgainOnceAlsoAfterARestart()
     {
-        Open("PTGameBtn");
+        OpenMiniGame("PTGameBtn");
         for (int round = 0; round < 2; round++)
         {
             if (round == 1) Engine.Tap(Pt + "settingPanel/reStartBtn");
@@ -247,7 +224,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void PauseShowsScoreAndBestGoOnResumesAndClosingThePanelFiresTheExit()
     {
-        Open("frutGameBtn");
+        OpenMiniGame("frutGameBtn");
         PlayerPrefs.SetInt("fruitHighScore", 7);
         Engine.Tap(Fr + "puseBtn");
         Assert.Equal(0f, Time.timeScale);
