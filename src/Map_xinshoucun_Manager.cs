@@ -78,6 +78,11 @@ public class Map_xinshoucun_Manager : MonoBehaviour
     /// </summary>
     public void initCatToOrige()
     {
+        if (((Avatar)GameManager.entityManager.Player).sleeping)
+        {
+            getCurScene().changeScene(true);
+            return;
+        }
         getCurScene().initCatPos();
     }
 

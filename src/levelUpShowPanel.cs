@@ -77,6 +77,12 @@ public class levelUpShowPanel : uiPanelBase
             curLevel--;
         }
         initshow();
+        for (int i = 1; i < 4; i++)
+        {
+            itemshow.Find("item" + i).gameObject.SetActive(false);
+        }
+        SetItem(curLevel);
+        isDaoDa.gameObject.SetActive(avatar.level >= curLevel);
         Util.DoBtnAnim(tr, 0.15f);
     }
 

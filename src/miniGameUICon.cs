@@ -118,7 +118,7 @@ public class miniGameUICon : MonoBehaviour
         }
         else if (tr == settingPanel_reStartBtn)
         {
-            
+            Time.timeScale = 1;
             settingPanel.gameObject.SetActive(false);
             parentTr.SendMessage("reStartGame");
             

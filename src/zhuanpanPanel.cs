@@ -112,7 +112,7 @@ public class zhuanpanPanel : uiPanelBase
             lookImage.gameObject.SetActive(true);
             canLookAD = true;
         }
-        //canLookAD = true;
+        canLookAD = true;
     }
 
     public void ZpWorkEnd(string name)

@@ -111,6 +111,24 @@ public class CareTests : GameTest
     }
 
     [Fact]
+    public void ReturningFromTheBedAsleepLeavesHerAsleepOutOfSightAndRefusingFood()
+    {
+        NewPlayer();
+        Player.GetItenByID(10001);
+        Player.eat = 50;
+        Tap("Canvas/睡觉");
+        Tap("scene4/床");
+        Tap(Bed + "/closeBtn");
+        Tap(Bed + "/returnBtn");
+        Assert.True(Player.sleeping);
+        Assert.False(Shown("scene4/avatar"));
+        Tap("Canvas/吃饭");
+        Tap("scene2/冰箱");
+        Tap(Eat + "/content/0/itemShowImage");
+        Assert.Equal(50, Player.eat);
+    }
+
+    [Fact]
     public void QuickSleepCostsTwoGemsElseOpensTheGoldStore()
     {
         NewPlayer();

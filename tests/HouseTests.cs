@@ -212,6 +212,15 @@ public class HouseTests : GameTest
     }
 
     [Fact]
+    public void DroppedOnTheSofaSheSitsOnIt()
+    {
+        NewPlayer();
+        Engine.Drag("avatar", "scene1/装饰10010/10010");
+        Engine.Run(0.5f);
+        Assert.Equal(GameObject.Find("scene1/装饰10010/10010/root").transform, Player.OBJ.transform.parent);
+    }
+
+    [Fact]
     public void HungrySheWalksThePlanetAtHalfSpeedAndTheLeftWallTurnsItTheOtherWay()
     {
         NewPlayer();

@@ -156,6 +156,9 @@ public class LevelTests : GameTest
         Assert.Contains("taitalText \"4\"", preview);
         Assert.Contains("GoldCountText \"✖️200\"", preview);
         Assert.DoesNotContain("圆形地毯", preview);
+        Assert.Contains("item1\n      icon [item/10008]\n      Text \"X2\"", preview);
+        Assert.DoesNotContain("item3", preview);
+        Assert.DoesNotContain("isDaoDa", preview);
 
         Engine.Tap("Canvas/levelUpShowPanel/CloseBtn");
         Engine.Run(0.5f);

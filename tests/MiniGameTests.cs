@@ -194,6 +194,7 @@ public class MiniGameTests : GameTest
         Assert.Equal(exp + 5, Player.exp);
 
         Engine.Tap(Pt + "settingPanel/reStartBtn");
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(Shown(Pt + "startPanel/2/yes"));
         Engine.Tap(Pt + "startPanel/2");
         Engine.Tap(Pt + "startPanel/seleOBJ/goBtn");
