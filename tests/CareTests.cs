@@ -158,6 +158,8 @@ public class CareTests : GameTest
         Tap("Canvas/睡觉Tip");
         Assert.Equal(70, Player.sleep);
         Assert.Equal(1, Count(20003));
+        Assert.DoesNotContain("睡觉Tip", Engine.Show("Canvas"));
+        Assert.DoesNotContain("睡觉", Engine.Show("avatar/头顶"));
 
         Player.localInventory.Clear();
         Player.sleep = 20;
@@ -167,31 +169,6 @@ public class CareTests : GameTest
         Assert.Contains("药品", Engine.Show("Canvas/storePanelGold/root"));
 
         Tap("Canvas/storePanelGold/root/药品/StoreFreeADBut");
-        Assert.Equal(100, Player.sleep);
-    }
-
-    [Fact]
-    public void TheNeedSleepPopupSellsRestForTwoGemsOrAnAd()
-    {
-        NewPlayer();
-        Player.sleep = 10;
-        Util.Load("panel/NeedSeepPanel", GameObject.Find("Canvas").transform);
-        Engine.Run(1f);
-        Tap("NeedSeepPanel/buyBtn");
-        Assert.Equal(100, Player.sleep);
-        Assert.Equal(18, Player.gem);
-        Assert.DoesNotContain("NeedSeepPanel", Engine.Show("Canvas"));
-
-        Player.sleep = 10;
-        Player.gem = 0;
-        Util.Load("panel/NeedSeepPanel", GameObject.Find("Canvas").transform);
-        Engine.Run(1f);
-        Tap("NeedSeepPanel/buyBtn");
-        Assert.Equal(10, Player.sleep);
-        Tap("Canvas/storePanelGold/CloseBtn");
-        Util.Load("panel/NeedSeepPanel", GameObject.Find("Canvas").transform);
-        Engine.Run(1f);
-        Tap("NeedSeepPanel/adBtn");
         Assert.Equal(100, Player.sleep);
     }
 

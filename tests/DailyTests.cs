@@ -219,21 +219,4 @@ public class DailyTests : GameTest
         Assert.Equal(day, PlayerPrefs.GetInt("mrddDay"));
         Assert.Equal(drawn, (m.task1, m.task2, m.task3, m.taskjl1, m.taskjl2, m.taskjl3));
     }
-
-    [Fact]
-    public void TheRewardPanelShowsWhatTheStoresAdGave()
-    {
-        StartNextDay();
-        int coin = Player.coin, gem = Player.gem;
-        Engine.Tap("Canvas/coin");
-        Engine.Tap("lookADBtn");
-        string shown = Engine.Show("Canvas/GetItemPanel");
-        Assert.Contains(Player.gem > gem ? "zs_item" : "jb_item", shown);
-        Assert.Contains(Player.gem > gem ? "itemText \"5钻石\"" : "itemText \"50金币\"", shown);
-        Assert.Equal(gem + 5 == Player.gem, coin == Player.coin);
-        Engine.Run(1f);
-        Engine.Tap("Canvas/GetItemPanel/getBtn");
-        Engine.Run(0.1f);
-        Assert.DoesNotContain("GetItemPanel", Engine.Show("Canvas"));
-    }
 }

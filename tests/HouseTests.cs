@@ -141,25 +141,6 @@ public class HouseTests : GameTest
     }
 
     [Fact]
-    public void ALowSleepStatShowsTheSleepTipWhosePotionRestoresHer()
-    {
-        NewPlayer();
-        Player.sleep = 20;
-        Engine.Run(1f);
-        Assert.Contains("睡觉Tip", Engine.Show("Canvas"));
-        Tap("Canvas/睡觉Tip");
-        Assert.Contains("storePanelGold", Engine.Show("Canvas"));
-        Tap("Canvas/storePanelGold/CloseBtn");
-
-        Player.GetItenByID(20003);
-        Tap("Canvas/睡觉Tip");
-        Assert.Equal(70, Player.sleep);
-        Assert.Empty(Player.localInventory["itemID", "20003"].Where(i => i.itemCount > 0));
-        Assert.DoesNotContain("睡觉Tip", Engine.Show("Canvas"));
-        Assert.DoesNotContain("睡觉", Engine.Show("avatar/头顶"));
-    }
-
-    [Fact]
     public void TimeAwayWearsHerStatsDownAndAsleepSheGainsSleepButLosesFood()
     {
         NewPlayer();

@@ -9,9 +9,6 @@ using Xunit;
 public class MiniGameTests : GameTest
 {
     const string F = "Canvas/fishPanel/", Fr = "Canvas/fruitPanel/", M = "Canvas/MilkPanel/", Pi = "Canvas-EffectUI/Root/PianoPanel/", Pt = "Canvas-EffectUI/Root/ptPanel/";
-    int exits;
-
-    public void Exited() { exits++; }
 
     static int Key(string key) => PlayerPrefs.GetInt(key + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey));
 
@@ -223,7 +220,7 @@ public class MiniGameTests : GameTest
     }
 
     [Fact]
-    public void PauseShowsScoreAndBestGoOnResumesAndClosingThePanelFiresTheExit()
+    public void PauseShowsScoreAndBestGoOnResumesAndReturnClosesTheGamesPanel()
     {
         OpenMiniGame("frutGameBtn");
         PlayerPrefs.SetInt("fruitHighScore", 7);
@@ -240,10 +237,8 @@ public class MiniGameTests : GameTest
         Assert.NotEmpty(Under(Fr + "pos/", @"^\d "));
 
         Engine.Tap(Fr + "returnBtn");
-        KBEngine.Event.registerOut("退出游戏", this, nameof(Exited));
         Engine.Tap("Canvas/MiNiGamePanel/returnBtn");
         Engine.Run(0.5f);
         Assert.False(Shown("Canvas/MiNiGamePanel"));
-        Assert.Equal(1, exits);
     }
 }

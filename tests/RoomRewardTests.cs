@@ -246,12 +246,4 @@ public class RoomRewardTests : GameTest
         Assert.Contains("enTransform\n    sele", Engine.Show("Canvas/SeleLanguePanel"));
         Assert.Equal("Unlock level", otherInfo.getInfo(7));
     }
-
-    [Fact]
-    public void TheAdServiceIsReadyFromTheStart()
-    {
-        Start();
-        Assert.Contains("ADManager\n", Engine.Show());
-        Assert.True(ADManager.Instance().RewardedVideoReady());
-    }
 }

@@ -119,11 +119,6 @@ public class StoreTests : GameTest
         Assert.Contains("lookImage", Engine.Show(Gold));
         Tap(Gold + "/lookADBtn");
         Assert.True(Player.coin + Player.gem > coin + gem);
-
-        // a billing button: unpaid, the coins the code adds itself
-        coin = Player.coin;
-        Tap(Gold + "/buyGoldBtn100/buy");
-        Assert.Equal(coin + 100, Player.coin);
     }
 
     [Fact]

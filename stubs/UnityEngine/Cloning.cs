@@ -55,7 +55,7 @@ namespace UnityEngine
             return g;
         }
 
-        // Unity's serialized fields: a game class's public or [SerializeField] ones, every field of an engine class; readonly ones stay as made.
+        // Unity's serialized fields: a game class's public ones, every field of an engine class; readonly ones stay as made.
         internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).on = b.on;

@@ -200,7 +200,7 @@ namespace UnityEngine
             return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
         }
 
-        internal static bool Serialized(FieldInfo f) { return f.IsDefined(typeof(SerializeField)) || f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)); }
+        internal static bool Serialized(FieldInfo f) { return f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)); }
 
         // A game script on a placeholder: null engine-typed inspector fields get a child named after the field carrying
         // that component (a GameObject: the child itself), or a blank asset named after the field; null arrays and lists become empty.
