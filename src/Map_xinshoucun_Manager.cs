@@ -74,7 +74,7 @@ public class Map_xinshoucun_Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// 猫回到当前楼层的原位
+    /// 猫回到当前楼层的原位；睡着的猫照换楼层时那样藏起来（界面关闭会先把她显示出来，所以延时隐藏）
     /// </summary>
     public void initCatToOrige()
     {
