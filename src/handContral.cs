@@ -78,7 +78,7 @@ public class handContral : MonoBehaviour,IDragHandler,IBeginDragHandler {
 			}
 			if (washHandsPanel.isWorking) {
 				tweener = dirty.GetComponent <Image> ().DOFade (0, 4);
-				tweener.OnKill (washHandsPanel.clean);
+				tweener.OnComplete (washHandsPanel.clean);
 			}
 		}
 	}

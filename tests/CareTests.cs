@@ -231,6 +231,11 @@ public class CareTests : GameTest
 
         Tap(Wash + "/shuiLongtou");
         Engine.Drag(Wash + "/左手", Wash + "/水槽");
+        Engine.Run(1f);
+        Engine.Drag(Wash + "/左手", 0, -300);
+        Engine.Run(1f);
+        Assert.Equal(0, Player.lastClearnHandTime);
+        Engine.Drag(Wash + "/左手", Wash + "/水槽");
         Engine.Run(5f);
         int washed = Player.lastClearnHandTime;
         Assert.InRange(washed, WTime.instance.curTime - 5, WTime.instance.curTime);

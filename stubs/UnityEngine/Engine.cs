@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour target, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Object> doomed = new List<Object>();
+        static readonly List<(GameObject self, GameObject other)> touching = new List<(GameObject, GameObject)>();
 
         // pointed: the object under the pointer, which Physics hits; the rest follow one press as Unity's EventSystem does.
         internal static GameObject pointed;
@@ -37,6 +38,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             doomed.Clear();
+            touching.Clear();
             Resources.loaded.Clear();
             Time.now = 0;
             Time.frames = 0;
@@ -282,7 +284,7 @@ namespace UnityEngine
             });
         }
 
-        // The pointer moves by d over those seconds' frames; a drag begins on the first, at the press point, and last runs on the last; the press then gives no click.
+        // The pointer moves by d over those seconds' frames; a drag begins on the first, at the press point, moving the pressed object off what it touches, and last runs on the last; the press then gives no click.
         static void Slide(Vector3 d, float seconds, Action last)
         {
             Vector3 start = Input.mousePosition;
@@ -294,6 +296,7 @@ namespace UnityEngine
                 bool first = i == 1, end = i == n;
                 Frame(() =>
                 {
+                    if (first) Part(pointed);
                     if (first && dragged != null)
                     {
                         if (pressed != dragged)
@@ -383,9 +386,22 @@ namespace UnityEngine
         // What Unity's physics sends as two objects start touching; the other's collider is added if it has none.
         static void Contact(GameObject self, GameObject other)
         {
+            if (!touching.Contains((self, other))) touching.Add((self, other));
             if (Declares(self, "OnTriggerEnter")) Broadcast(self, "OnTriggerEnter", other.Raw<Collider>() ?? other.AddComponent<BoxCollider>());
             if (Declares(self, "OnTriggerEnter2D")) Broadcast(self, "OnTriggerEnter2D", other.Raw<Collider2D>() ?? other.AddComponent<Collider2D>());
             if (Declares(self, "OnCollisionEnter2D")) Broadcast(self, "OnCollisionEnter2D", new Collision2D { gameObject = other, collider = other.Raw<Collider2D>() ?? other.AddComponent<Collider2D>() });
+        }
+
+        // What Unity's physics sends as they stop touching.
+        static void Part(GameObject g)
+        {
+            foreach (var (self, other) in touching.Where(p => p.self == g || p.other == g).ToArray())
+            {
+                touching.Remove((self, other));
+                if (self == null || other == null) continue;
+                if (Declares(self, "OnTriggerExit")) Broadcast(self, "OnTriggerExit", other.Raw<Collider>());
+                if (Declares(self, "OnTriggerExit2D")) Broadcast(self, "OnTriggerExit2D", other.Raw<Collider2D>());
+            }
         }
 
         static bool Declares(GameObject g, string message)
