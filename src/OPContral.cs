@@ -11,6 +11,7 @@ public class OPContral : MonoBehaviour
     /// 猫进去做操作的家具（浴缸），换操作时猫出来
     /// </summary>
     public OPSetBase opSet;
+    int toiletTimer;
 
     public void changeOP(OPName op)
     {
@@ -21,6 +22,7 @@ public class OPContral : MonoBehaviour
         }
         AI aI = GetComponent<AI>();
         GetComponent<move>().init();
+        timerManager.GetInstance().cancelTimer(toiletTimer);
         curOP = op;
         if (op != OPName.无)
         {
@@ -29,7 +31,7 @@ public class OPContral : MonoBehaviour
             if (op == OPName.拉屎)
             {
                 //拉完：排泄恢复，记每日任务，回到空闲
-                timerManager.GetInstance().addTimer(GetComponent<AnimationCtrl>().GetAnimTime(), (id, o) =>
+                toiletTimer = timerManager.GetInstance().addTimer(GetComponent<AnimationCtrl>().GetAnimTime(), (id, o) =>
                 {
                     Util.DoEvent(aI.avatar, eventname.上厕所);
                     PlayerPrefs.SetInt(MeiRiTaskManager.instance.shangcesuoKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), 1);

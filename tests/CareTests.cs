@@ -264,6 +264,23 @@ public class CareTests : GameTest
     }
 
     [Fact]
+    public void LeavingTheFloorEndsTheToiletUndoneAndABathThereIsNotCutShort()
+    {
+        NewPlayer();
+        Player.shit = 20;
+        AI ai = Player.OBJ.GetComponent<AI>();
+        Engine.Tap("scene1/马桶");
+        Engine.Tap("Canvas/吃饭");
+        Engine.Tap("Canvas/健康值");
+        Engine.Tap(Tub);
+        Assert.Equal(OPName.洗澡, ai.curOPName);
+        Engine.Run(2f);
+        Assert.Equal(OPName.洗澡, ai.curOPName);
+        Assert.Equal(20, Player.shit);
+        Assert.Equal(0, PlayerPrefs.GetInt(TaskKey(MeiRiTaskManager.instance.shangcesuoKey)));
+    }
+
+    [Fact]
     public void TheToiletRestoresHerAndSetsTheToiletTask()
     {
         NewPlayer();
