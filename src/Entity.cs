@@ -119,9 +119,8 @@ public class Entity : MonoBehaviour
     /// </summary>
     public void Update()
     {
-        if (saveTime == 0) return;
-        time += Time.deltaTime;
-        if (time >= saveTime)
+        if (saveTime != 0) time += Time.deltaTime;
+        if (saveTime != 0 && time >= saveTime)
         {
             writeToDB();
             time = 0;
