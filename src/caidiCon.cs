@@ -114,7 +114,7 @@ public class caidiCon : MonoBehaviour
         int totalSecond = 0;
         DateTime dtNow = new DateTime(); //得到当前时间,赋给dtNow变量 
         dtNow = DateTime.Now;
-        totalSecond = ((dtNow.Year - 2019) * 365 * 24 * 60 * 60) + (dtNow.Month * 30 * 24 * 60 * 60) + (dtNow.Day * 24 * 60 * 60) + (dtNow.Hour * 60 * 60) + (dtNow.Minute * 60) + dtNow.Second;
+        totalSecond = (int)(dtNow - new DateTime(2018, 12, 1)).TotalSeconds;//从2018-12-01起算，与旧存档的时间戳同起点
         return totalSecond;
     }
 
