@@ -133,7 +133,7 @@ public class runQiu : MonoBehaviour {
         }
         return false;
     }
-    void FixedUpdate()
+    void LateUpdate()
     {
         curClickTime += Time.deltaTime;
         if (Input.GetMouseButtonDown(0)) {
