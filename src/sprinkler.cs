@@ -46,16 +46,15 @@ public class sprinkler : MonoBehaviour
 
 
         transform.localPosition = oldPOs;
-        if (GameManager.isUIShow || aI.curOPName != OPName.洗澡) { return; }
-
-        animationCtrl.SetTrigger("xizaoidle");
         if (Xtimer != 0)
         {
             timerManager.GetInstance().cancelTimer(Xtimer);
             Xtimer = 0;
+            audioManager.GetInstance().StopLoopSoundEffect();
         }
+        if (GameManager.isUIShow || aI.curOPName != OPName.洗澡) { return; }
 
-        audioManager.GetInstance().StopLoopSoundEffect();
+        animationCtrl.SetTrigger("xizaoidle");
     }
 	IEnumerator OnMouseDown()
     { 
