@@ -16,11 +16,11 @@ public class cameraSeat : MonoBehaviour
         float width = Screen.width;
         float height = Screen.height;
         float w = width / height;
-        if (w < 2.2f && w > 1.77f)
+        if (w > 1.77f)
         {
             w = 35.5f;
         }
-        else if (w < 1.77f && w > 1.5f)
+        else if (w <= 1.77f && w > 1.5f)
         {
             w = 42f;
         }
