@@ -244,22 +244,22 @@ public class Avatar : AvatarBase {
     private void addEffect(itemData item)
     {
         TDGManager.GetInstance().OnUse("使用道具_" + item.itemName, 1);
-        if (item.effectProperity1 != E_effectProperity1.健康值)
+        if (item.effectProperityValue1 != 0)
         {
             addProperity(item.effectProperity1.ToString(), item.effectProperityValue1);
         }
 
-        if (item.effectProperity2 != E_effectProperity2.健康值)
+        if (item.effectProperityValue2 != 0)
         {
             addProperity(item.effectProperity2.ToString(), item.effectProperityValue2);
         }
 
-        if (item.effectProperity3 != E_effectProperity3.健康值)
+        if (item.effectProperityValue3 != 0)
         {
             addProperity(item.effectProperity3.ToString(), item.effectProperityValue3);
         }
 
-        if (item.effectProperity4 != E_effectProperity4.健康值)
+        if (item.effectProperityValue4 != 0)
         {
             addProperity(item.effectProperity4.ToString(), item.effectProperityValue4);
         }
