@@ -64,9 +64,9 @@ public class Avatar : AvatarBase {
         if (exp >= getCru_Level_MaxExpValue())
         {
             print("升级了");
-            maxExp = getCru_Level_MaxExpValue();
             exp = exp - (int)(getCru_Level_MaxExpValue());
             level++;
+            maxExp = getCru_Level_MaxExpValue();
 
             //发送升级提示
             TDGManager.GetInstance().SetLevel(level);
