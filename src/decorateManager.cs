@@ -292,7 +292,7 @@ public class decorateManager : MonoBehaviour
             avatar.buyDecorateItemList.Add(id);
             openItem();
             initShow();
-            TDGManager.GetInstance().OnPurchase(item.itemName, 1, item.GoldPrice);
+            TDGManager.GetInstance().OnPurchase(item.itemName, 1, item.unLockPayGem);
         });
     }
 
