@@ -91,11 +91,11 @@ public class AnimationCtrl : MonoBehaviour
     /// <param name="_name"></param>
     public void showAnim(string _name)
     {
+        checkNull();
         if (animator == null)
         {
             return;
         }
-        checkNull();
         Util.ForceSetTrigger(animator, _name);
     }
 
