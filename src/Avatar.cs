@@ -174,9 +174,11 @@ public class Avatar : AvatarBase {
             {
                 if (temp.itemCount < item.PileAmount)
                 {
-                    temp.itemCount += item.itemCount;
-                    isSame = true;
-                    break;
+                    int add = Mathf.Min(item.PileAmount - temp.itemCount, item.itemCount);
+                    temp.itemCount += add;
+                    item.itemCount -= add;
+                    isSame = item.itemCount == 0;
+                    if (isSame) break;
                 }
             }
         }
