@@ -117,6 +117,7 @@ public class fruitPanel : uiPanelBase {
 		threeTime = 0;
 		score = 0;
 		milkCount = 0;
+		cur_fruit_index = 0;
 		ticks = 0;
 		scoreText.text = score + string.Empty;
 		milkCountText.text = milkCount + string.Empty;
@@ -155,6 +156,9 @@ public class fruitPanel : uiPanelBase {
 	}
 
 	private void gameOver(){
+		if (timerID == 0) {//已结束（时间到后炸弹的延时结束）
+			return;
+		}
 		GetInstance<ADManager>.Instance().showInter();
 
 		timerManager.GetInstance ().cancelTimer (transform, timerID);
@@ -182,6 +186,9 @@ public class fruitPanel : uiPanelBase {
 		doLogic ();
 		cur_PlayTime += 0.2f;
 		bar.sizeDelta = new Vector2 (getCurExpValue(cur_PlayTime), bar.sizeDelta.y);
+		if (cur_PlayTime >= gameTime) {
+			gameOver ();
+		}
 	}
 
 	int firstTime;

@@ -112,6 +112,18 @@ public class MiniGameTests : GameTest
     }
 
     [Fact]
+    public void FruitRoundEndsWhenItsNinetySecondsRunOutAndNoMoreFruitFalls()
+    {
+        OpenMiniGame("frutGameBtn");
+        Engine.Run(90f);
+        Assert.False(Shown(Fr + "settingPanel"));
+        Engine.Run(5f);
+        Assert.True(Shown(Fr + "settingPanel/over"));
+        Engine.Run(3f);
+        Assert.Empty(Under(Fr + "pos/", @"^\d "));
+    }
+
+    [Fact]
     public void MilkingLitTeatsFillsBucketsAndTheEndPutsTheMilkInTheInventory()
     {
         OpenMiniGame("milkGameBtn");
