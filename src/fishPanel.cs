@@ -222,6 +222,7 @@ public class fishPanel : uiPanelBase {
 
         cur_PlayTime = 0;
         score = 0;
+        cur_ = 0;
         milkCount = 0;
         isFail = false;
         _miniGameUICon.initData();
