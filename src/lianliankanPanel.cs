@@ -86,6 +86,7 @@ public class lianliankanPanel : MonoBehaviour
     public bool isDouble = false;//双倍
 
     public bool isCanFuHuo = true;
+    int fuHuoScore;//复活前已结算的分数
     public GameObject btns1root;
     public GameObject btns2root;
 
@@ -192,6 +193,7 @@ public class lianliankanPanel : MonoBehaviour
     {
         isDouble = false;
         this.score = 0;
+        fuHuoScore = 0;
         gameScoreText.text = score.ToString();
         g1.GetComponent<GridLayoutGroup>().enabled = true;
         //清空gameobject集合
@@ -563,7 +565,7 @@ public class lianliankanPanel : MonoBehaviour
         try
         {
 
-             if (GetInstance<ADManager>.Instance().RewardedVideoReady() && isCanFuHuo == true)
+             if (GetInstance<ADManager>.Instance().RewardedVideoReady() && isCanFuHuo == true && !IsDie())
             {
                 btns2root.SetActive(true);
                 btns1root.SetActive(false);
@@ -711,7 +713,7 @@ public class lianliankanPanel : MonoBehaviour
         string gamestr = pipiboxlist[8];
         string[] gamelist = gamestr.Split('\t');
         var gameCount = int.Parse(gamelist[1]);
-        gold = score / gameCount;
+        gold = score / gameCount - fuHuoScore / gameCount;
         return gold;
     }
 
@@ -723,7 +725,7 @@ public class lianliankanPanel : MonoBehaviour
         string[] gamelist = gamestr.Split('\t');
         var gameCount = int.Parse(gamelist[2]);
 
-        oil = score / gameCount;
+        oil = score / gameCount - fuHuoScore / gameCount;
         return oil;
     }
 
@@ -771,6 +773,7 @@ public class lianliankanPanel : MonoBehaviour
     {
         audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
         Time.timeScale = 1;
+        this.isStart = false;
         print("Res");
         for (int i = 0; i < g1.childCount; i++)
         {
@@ -841,6 +844,7 @@ public class lianliankanPanel : MonoBehaviour
         this.jsroot.SetActive(false);
 
         nowTime = time;
+        fuHuoScore = score;
         isStart = true;
     }
 

@@ -188,6 +188,52 @@ public class MiniGame2Tests : GameTest
         Assert.Equal(55, Player.happy);
     }
 
+    // deals level 1: tiles under the same letter of `pairs` show one picture, every later tile a picture of its own
+    static void Deal(string p, string pairs)
+    {
+        Engine.Tap(p + "selectRoot/1");
+        Engine.Run(0.5f);
+        List<GameObject> tiles = GameObject.Find(p.TrimEnd('/')).GetComponent<lianliankanPanel>().syTile;
+        for (int i = 0; i < tiles.Count; i++)
+            tiles[i].transform.GetChild(2).GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("lianliankan/" + (i < pairs.Length ? pairs[i] + "" : "x" + i));
+    }
+
+    [Fact]
+    public void LinkUpRestartStopsTheClockAReviveNeedsAMoveAndPaysOnlyTheNewPoints()
+    {
+        OpenMiniGame("lianliankanBtn");
+        string p = "Canvas/lianliankanPanel/", o = p + "jsroot/overPanel/", tile = p + "g1/tile(Clone)#0/2";
+        Engine.Tap(p + "selectRoot/1");
+        Engine.Run(0.5f);
+        Engine.Tap(p + "pauseBtn");
+        Engine.Tap(p + "jsroot/pausePanel/ResBtn");
+        Engine.Run(31f);
+        Assert.False(Shown(p + "jsroot"));
+
+        // the last pair that links gone: no revive on a board without a move
+        Deal(p, "AA");
+        int coin = Player.coin;
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Assert.True(Shown(o + "btns1root"));
+        Assert.False(Shown(o + "btns2root"));
+        Assert.Equal(coin + 1, Player.coin);
+
+        // out of time with a move left: revive, and the next end pays only the points made since
+        Engine.Tap(o + "btns1root/ResBtn");
+        Deal(p, "AABB");
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Engine.Run(31f);
+        Assert.Equal(coin + 2, Player.coin);
+        Engine.Tap(o + "btns2root/FuHuoBtn");
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Assert.Equal("20", Text(o + "nowSocreText"));
+        Assert.Equal("1", Text(o + "getGoldText"));
+        Assert.Equal(coin + 3, Player.coin);
+    }
+
     [Fact]
     public void CardFlipShowsFacesKeepsPairsOpenAndPaysTheClearedBoard()
     {
