@@ -41,6 +41,7 @@ public class paichangqingPanel : MonoBehaviour
     public GameObject btns2root;
     public int bosscxCount = 8;
     public bool isCanFuHuo = true;
+    int fuHuoScore;//复活前已结算的分数
     public List<GameObject> cyGo = new List<GameObject>();
     void Start()
     {
@@ -65,6 +66,7 @@ public class paichangqingPanel : MonoBehaviour
     {
         isDouble = false;
         score = 0;
+        fuHuoScore = 0;
         guanqiaSpeed = 0;
         cyGo = new List<GameObject>(); 
         UpdateText();
@@ -172,7 +174,7 @@ public class paichangqingPanel : MonoBehaviour
         isStart = false;
         isOver = true;
         DesGo();
-        avatar.happy += (score/20);
+        avatar.happy += (score/20) - (fuHuoScore/20);
         
         try
         {
@@ -256,7 +258,7 @@ public class paichangqingPanel : MonoBehaviour
         int i = 0;
         string[] pipilvhangtiao = pipiboxlist[2].Split('\t');
         int showCsz = int.Parse(pipilvhangtiao[1]);
-        i = (score / showCsz);
+        i = (score / showCsz) - (fuHuoScore / showCsz);
         return i;
     }
     public int GetOilCount()
@@ -264,7 +266,7 @@ public class paichangqingPanel : MonoBehaviour
         int i = 0;
         string[] pipilvhangtiao = pipiboxlist[2].Split('\t');
         int showCsz = int.Parse(pipilvhangtiao[2]);
-        i = (score / showCsz);
+        i = (score / showCsz) - (fuHuoScore / showCsz);
         return i;
     }
     public void DoubleGold(Transform go)
@@ -341,6 +343,7 @@ public class paichangqingPanel : MonoBehaviour
         pausePanel.SetActive(false);
         overPanel.SetActive(false);
         jsroot.SetActive(false);
+        fuHuoScore = score;
         isStart = true;
         isOver = false;
     }

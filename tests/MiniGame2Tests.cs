@@ -71,9 +71,9 @@ public class MiniGame2Tests : GameTest
         OpenMiniGame("paichangyingGameBtn");
         string p = "Canvas/paichangyingPanel/", o = p + "jsroot/overPanel/";
         Engine.Run(3f);
-        Swat(p, 5, false);
+        Swat(p, 20, false);
         for (int i = 0; i < 30 && !Shown(p + "jsroot"); i++) Engine.Run(1f);
-        int gold = Num(o + "getGoldText"), coin = Player.coin, ads = Ads();
+        int gold = Num(o + "getGoldText"), coin = Player.coin, ads = Ads(), score = Num(o + "nowSocre");
         Assert.True(gold >= 1);
 
         Engine.Tap(o + "DoubleBtn");
@@ -84,14 +84,20 @@ public class MiniGame2Tests : GameTest
         Engine.Tap(o + "btns2root/FuHuoBtn");
         Assert.Equal(ads + 2, Ads());
         Assert.False(Shown(p + "jsroot"));
-        for (int i = 0; i < 30 && !Shown(p + "jsroot"); i++) Engine.Run(1f);
-        // no second revive; the second end pays the score again, its double once
+        Swat(p, score + 5, false);
+        // at 0 the cat's happiness does not wear off (once in 30 s); frame by frame, none wears off after the end
+        Player.happy = 0;
+        for (int i = 0; i < 900 && !Shown(p + "jsroot"); i++) Engine.Step();
+        // no second revive; the second end pays only the points made since the revive, its double once
+        int end = Num(o + "nowSocre"), more = end / 5 - gold;
         Assert.True(Shown(o + "btns1root/ResBtn"));
         Assert.False(Shown(o + "btns2root"));
-        Assert.Equal(coin + 2 * gold, Player.coin);
+        Assert.Equal(more, Num(o + "getGoldText"));
+        Assert.Equal(coin + gold + more, Player.coin);
+        Assert.Equal(end / 20 - score / 20, Player.happy);
         Engine.Tap(o + "DoubleBtn");
         Assert.Equal(ads + 3, Ads());
-        Assert.Equal(coin + 3 * gold, Player.coin);
+        Assert.Equal(coin + gold + 2 * more, Player.coin);
     }
 
     // tiles i, j of a board `row` wide (null = gone) join by a line with at most two turns, around the edge too
