@@ -75,6 +75,7 @@ public class fantuxingPanel : MonoBehaviour
 	public void SelectLevel(int i)
 	{
 		isDouble = false;
+		upffp = null;
 		nowLevel = i;
 		selectRoot.SetActive(value: false);
 		startRoot.SetActive(value: true);

@@ -282,6 +282,16 @@ public class MiniGame2Tests : GameTest
         Engine.Tap(o + "NextBtn");
         Assert.Equal(8, Regex.Matches(Engine.Show(p + "startRoot/1"), @"^\s{2}\d", RegexOptions.Multiline).Count);
         Assert.DoesNotContain("face", Engine.Show(p + "startRoot"));
+
+        // a card left face up on a board that is left waits for no pair on the next board
+        Engine.Tap(c + 0);
+        Engine.Tap(p + "startRoot/backBtn");
+        Engine.Tap(p + "selectRoot/1");
+        Func<int, int> Index = i => GameObject.Find(c + i).GetComponent<fanfanleItem>().index;
+        int other = Enumerable.Range(1, 7).First(i => Index(i) != Index(0));
+        Engine.Tap(c + other);
+        Engine.Run(0.6f);
+        Assert.Contains("face", Engine.Show(c + other));
     }
 
     // the 15 pieces: cells as row*10+column from the top left
