@@ -443,7 +443,7 @@ public class pashuPanel : MonoBehaviour
                 shuzhiIndexsL.Add(1);
                 shuzhiIndexsR.Add(2);
                 var g = CreateShuZhi(2, last);
-                shuzhiLs.Add(CreateShuZhi(2, last));
+                shuzhiLs.Add(g);
                 shuzhiRs.Add(CreateShuZhi(3, last));
                 break;
             case 3:

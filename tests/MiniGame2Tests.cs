@@ -359,6 +359,21 @@ public class MiniGame2Tests : GameTest
     }
 
     [Fact]
+    public void TreeClimbingRestartGrowsTwoBranchesARowAndKeepsNoneOfTheOldTree()
+    {
+        OpenMiniGame("pashuGameBtn");
+        string p = "Canvas/pashuPanel/";
+        pashuPanel panel = GameObject.Find(p.TrimEnd('/')).GetComponent<pashuPanel>();
+        // restart till a row with a breaking left branch (1) is on the tree
+        do
+        {
+            Engine.Tap(p + "pauseBtn");
+            Engine.Tap(p + "jsroot/pausePanel/ResBtn");
+        } while (!panel.shuzhiIndexsL.Contains(1));
+        Assert.Equal(2 * panel.shuzhiIndexsL.Count, Regex.Matches(Engine.Show(p + "mapRoot/shuzhiRoot"), @"\(Clone\)").Count);
+    }
+
+    [Fact]
     public void TreeClimbingJumpsByButtonsAndKeysPicksUpTimeAndEndsOnTheWrongSide()
     {
         OpenMiniGame("pashuGameBtn");
