@@ -71,9 +71,9 @@ public class MiniGame2Tests : GameTest
         OpenMiniGame("paichangyingGameBtn");
         string p = "Canvas/paichangyingPanel/", o = p + "jsroot/overPanel/";
         Engine.Run(3f);
-        Swat(p, 5, false);
+        Swat(p, 20, false);
         for (int i = 0; i < 30 && !Shown(p + "jsroot"); i++) Engine.Run(1f);
-        int gold = Num(o + "getGoldText"), coin = Player.coin, ads = Ads();
+        int gold = Num(o + "getGoldText"), coin = Player.coin, ads = Ads(), score = Num(o + "nowSocre");
         Assert.True(gold >= 1);
 
         Engine.Tap(o + "DoubleBtn");
@@ -84,14 +84,20 @@ public class MiniGame2Tests : GameTest
         Engine.Tap(o + "btns2root/FuHuoBtn");
         Assert.Equal(ads + 2, Ads());
         Assert.False(Shown(p + "jsroot"));
-        for (int i = 0; i < 30 && !Shown(p + "jsroot"); i++) Engine.Run(1f);
-        // no second revive; the second end pays the score again, its double once
+        Swat(p, score + 5, false);
+        // at 0 the cat's happiness does not wear off (once in 30 s); frame by frame, none wears off after the end
+        Player.happy = 0;
+        for (int i = 0; i < 900 && !Shown(p + "jsroot"); i++) Engine.Step();
+        // no second revive; the second end pays only the points made since the revive, its double once
+        int end = Num(o + "nowSocre"), more = end / 5 - gold;
         Assert.True(Shown(o + "btns1root/ResBtn"));
         Assert.False(Shown(o + "btns2root"));
-        Assert.Equal(coin + 2 * gold, Player.coin);
+        Assert.Equal(more, Num(o + "getGoldText"));
+        Assert.Equal(coin + gold + more, Player.coin);
+        Assert.Equal(end / 20 - score / 20, Player.happy);
         Engine.Tap(o + "DoubleBtn");
         Assert.Equal(ads + 3, Ads());
-        Assert.Equal(coin + 3 * gold, Player.coin);
+        Assert.Equal(coin + gold + 2 * more, Player.coin);
     }
 
     // tiles i, j of a board `row` wide (null = gone) join by a line with at most two turns, around the edge too
@@ -188,6 +194,52 @@ public class MiniGame2Tests : GameTest
         Assert.Equal(55, Player.happy);
     }
 
+    // deals level 1: tiles under the same letter of `pairs` show one picture, every later tile a picture of its own
+    static void Deal(string p, string pairs)
+    {
+        Engine.Tap(p + "selectRoot/1");
+        Engine.Run(0.5f);
+        List<GameObject> tiles = GameObject.Find(p.TrimEnd('/')).GetComponent<lianliankanPanel>().syTile;
+        for (int i = 0; i < tiles.Count; i++)
+            tiles[i].transform.GetChild(2).GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("lianliankan/" + (i < pairs.Length ? pairs[i] + "" : "x" + i));
+    }
+
+    [Fact]
+    public void LinkUpRestartStopsTheClockAReviveNeedsAMoveAndPaysOnlyTheNewPoints()
+    {
+        OpenMiniGame("lianliankanBtn");
+        string p = "Canvas/lianliankanPanel/", o = p + "jsroot/overPanel/", tile = p + "g1/tile(Clone)#0/2";
+        Engine.Tap(p + "selectRoot/1");
+        Engine.Run(0.5f);
+        Engine.Tap(p + "pauseBtn");
+        Engine.Tap(p + "jsroot/pausePanel/ResBtn");
+        Engine.Run(31f);
+        Assert.False(Shown(p + "jsroot"));
+
+        // the last pair that links gone: no revive on a board without a move
+        Deal(p, "AA");
+        int coin = Player.coin;
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Assert.True(Shown(o + "btns1root"));
+        Assert.False(Shown(o + "btns2root"));
+        Assert.Equal(coin + 1, Player.coin);
+
+        // out of time with a move left: revive, and the next end pays only the points made since
+        Engine.Tap(o + "btns1root/ResBtn");
+        Deal(p, "AABB");
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Engine.Run(31f);
+        Assert.Equal(coin + 2, Player.coin);
+        Engine.Tap(o + "btns2root/FuHuoBtn");
+        Engine.Tap(tile);
+        Engine.Tap(tile.Replace("#0", "#1"));
+        Assert.Equal("20", Text(o + "nowSocreText"));
+        Assert.Equal("1", Text(o + "getGoldText"));
+        Assert.Equal(coin + 3, Player.coin);
+    }
+
     [Fact]
     public void CardFlipShowsFacesKeepsPairsOpenAndPaysTheClearedBoard()
     {
@@ -230,6 +282,16 @@ public class MiniGame2Tests : GameTest
         Engine.Tap(o + "NextBtn");
         Assert.Equal(8, Regex.Matches(Engine.Show(p + "startRoot/1"), @"^\s{2}\d", RegexOptions.Multiline).Count);
         Assert.DoesNotContain("face", Engine.Show(p + "startRoot"));
+
+        // a card left face up on a board that is left waits for no pair on the next board
+        Engine.Tap(c + 0);
+        Engine.Tap(p + "startRoot/backBtn");
+        Engine.Tap(p + "selectRoot/1");
+        Func<int, int> Index = i => GameObject.Find(c + i).GetComponent<fanfanleItem>().index;
+        int other = Enumerable.Range(1, 7).First(i => Index(i) != Index(0));
+        Engine.Tap(c + other);
+        Engine.Run(0.6f);
+        Assert.Contains("face", Engine.Show(c + other));
     }
 
     // the 15 pieces: cells as row*10+column from the top left
@@ -294,6 +356,21 @@ public class MiniGame2Tests : GameTest
         Engine.Run(0.5f);
         Assert.Equal("0", Text(p + "gameScoreText"));
         Assert.DoesNotContain("xiaochu/", Engine.Show(p + "girdRoot"));
+    }
+
+    [Fact]
+    public void TreeClimbingRestartGrowsTwoBranchesARowAndKeepsNoneOfTheOldTree()
+    {
+        OpenMiniGame("pashuGameBtn");
+        string p = "Canvas/pashuPanel/";
+        pashuPanel panel = GameObject.Find(p.TrimEnd('/')).GetComponent<pashuPanel>();
+        // restart till a row with a breaking left branch (1) is on the tree
+        do
+        {
+            Engine.Tap(p + "pauseBtn");
+            Engine.Tap(p + "jsroot/pausePanel/ResBtn");
+        } while (!panel.shuzhiIndexsL.Contains(1));
+        Assert.Equal(2 * panel.shuzhiIndexsL.Count, Regex.Matches(Engine.Show(p + "mapRoot/shuzhiRoot"), @"\(Clone\)").Count);
     }
 
     [Fact]
