@@ -49,6 +49,7 @@ public class zhuanpanPanel : uiPanelBase
     {
         DateTime t1 = new DateTime();
         t1 = DateTime.Now;
+        int today = t1.Year * 10000 + t1.Month * 100 + t1.Day;   //存的是年月日，旧存档存的是几号
         canLookAD = false;
         lastLook = PlayerPrefs.GetInt("lastLook_zhuanpanPanel", 0);
         cur_play = PlayerPrefs.GetInt("cur_play_zhuanpanPanel", 0);
@@ -56,12 +57,12 @@ public class zhuanpanPanel : uiPanelBase
         int curDay = PlayerPrefs.GetInt("day_zhuanpanPanel", 0);
         int curHour = PlayerPrefs.GetInt("hour_zhuanpanPanel", 0);
 
-        if (t1.Day != curDay)
+        if (t1.Day != curDay && today != curDay)
         {
             cur_play = 0;
-            PlayerPrefs.SetInt("day_zhuanpanPanel", t1.Day);
+            PlayerPrefs.SetInt("day_zhuanpanPanel", today);
             PlayerPrefs.SetInt("cur_play_zhuanpanPanel", cur_play);
-            if (t1.Hour <= 12)
+            if (t1.Hour < 12)
             {
                 PlayerPrefs.SetInt("hour_zhuanpanPanel", 12);
             }
@@ -76,14 +77,14 @@ public class zhuanpanPanel : uiPanelBase
         else if (curHour == 12 && t1.Hour >= 12)
         {
             cur_play = 0;
-            PlayerPrefs.SetInt("day_zhuanpanPanel", t1.Day);
+            PlayerPrefs.SetInt("day_zhuanpanPanel", today);
             PlayerPrefs.SetInt("hour_zhuanpanPanel", 24);
             PlayerPrefs.SetInt("cur_play_zhuanpanPanel", cur_play);
         }
         else if (curHour == 12 && t1.Hour == 24)
         {
             cur_play = 0;
-            PlayerPrefs.SetInt("day_zhuanpanPanel", t1.Day);
+            PlayerPrefs.SetInt("day_zhuanpanPanel", today);
             PlayerPrefs.SetInt("hour_zhuanpanPanel", 12);
             PlayerPrefs.SetInt("cur_play_zhuanpanPanel", cur_play);
         }
@@ -101,7 +102,7 @@ public class zhuanpanPanel : uiPanelBase
             else
             {
                 print(lastLook);
-                lookImage.gameObject.SetActive(true);
+                lookImage.gameObject.SetActive(false);
                 //有cd
                 lastLook = CDtime - lastLook;
                 timerManager.GetInstance().addTimer(transform, 0,1, timeCB);
@@ -112,7 +113,7 @@ public class zhuanpanPanel : uiPanelBase
             lookImage.gameObject.SetActive(true);
             canLookAD = true;
         }
-        canLookAD = true;
+        //canLookAD = true;
     }
 
     public void ZpWorkEnd(string name)
