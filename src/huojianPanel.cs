@@ -293,7 +293,10 @@ public class huojianPanel : MonoBehaviour
         int diam = 0;
         int gold = 0;
         tr.GetChild(1).GetComponent<Button>().enabled = false;//开盒子按钮
-        switch (kpIndex)
+        int kp = kpIndex;//没有金币或宝石的卡跳过
+        if (kp >= 2 && GetCoin(boxIndex) == 0) kp++;
+        if (kp >= 3 && GetGem(boxIndex) == 0) kp++;
+        switch (kp)
         {
             case 1://宝箱1
                 id = GetItem(boxIndex);

@@ -191,6 +191,29 @@ public class RoomRewardTests : GameTest
     }
 
     [Fact]
+    public void RocketBoxWithoutGemsShowsNoGemCardAndStillGivesItsDecoration()
+    {
+        NewPlayer();
+        int gem = Player.gem;
+        Engine.Tap("Canvas/oilBtn");
+        Engine.Run(1f);
+        GameObject.Find("Canvas/huojianPanel").GetComponent<huojianPanel>().pipiboxlist[2] = "1\t30\t0\t10000\t10001\t10002\t10003\t10005";
+        Engine.Tap(Rocket + "boxs/1");
+        Engine.Run(1.5f);
+        Engine.Tap(Rocket + "boxPanel/1");
+        Engine.Run(2f);
+        Assert.False(Shown(Rocket + "getPanel/4"));
+        for (int card = 3; card > 0; card--)
+        {
+            Engine.Tap(Rocket + "getPanel/" + card + "/1");
+            Engine.Run(2f);
+        }
+        Assert.DoesNotContain("huojianPanel", Engine.Show("Canvas"));
+        Assert.Equal(gem, Player.gem);
+        Assert.Single(Player.buyDecorateItemList.Concat(Player.buyClothesItemList));
+    }
+
+    [Fact]
     public void RocketWithoutEnoughOilShowsNeedOilOnceAndHigherBoxesOpenWithLevel()
     {
         NewPlayer();
