@@ -15,7 +15,7 @@ public class exp_change : MonoBehaviour
     void Start()
     {
         bar = transform.GetComponent<RectTransform>();
-        max_expValue = bar.sizeDelta.x;
+        max_expValue = bar.sizeDelta.y;
         KBEngine.Event.registerOut("Avatar_valueChange_" + fileName, this, "Avatar_valueChange");
 
         avatar = ((Avatar)GameManager.entityManager.Player);

@@ -38,6 +38,9 @@ public class levelItem : MonoBehaviour {
 
 	public void SetItem(int level){
 		ArrayList item1 = readLevelData.getInfo (level);
+		for (int i = 1; i < itemshow.childCount; i++) {//滚动复用时先藏起上一级的奖励
+			itemshow.GetChild (i).gameObject.SetActive (false);
+		}
 		for (int i = 0; i < 2; i++) {
 			string str = item1 [i].ToString ();
 			if (str != "null") {
@@ -51,6 +54,7 @@ public class levelItem : MonoBehaviour {
 
 				if (itemshow.childCount >= i + 2) {
 					item = itemshow.GetChild (i+1);
+					item.gameObject.SetActive (true);
 				} else {
 					item = Instantiate (itemProfb);
 					item.SetParent (itemshow);
@@ -78,6 +82,7 @@ public class levelItem : MonoBehaviour {
 			Transform item2;
 			if (itemshow.childCount >= 4) {
 				item2 = itemshow.GetChild (3);
+				item2.gameObject.SetActive (true);
 			} else {
 				item2 = Instantiate (itemProfb);
 				item2.SetParent (itemshow);

@@ -25,9 +25,12 @@ public class ui_other : MonoBehaviour
         EventInterface.AddOnEvent(dirtyCat, click);
         EventInterface.AddOnEvent(cleanCat, click);
 		 avatar = (Avatar)GameManager.entityManager.Player ;
-		print(max_expValue*avatar.exp);
-		print(avatar.getCru_Level_MaxExpValue());
-		print(getCurExpValue());
+		if (avatar != null)
+		{
+			print(max_expValue*avatar.exp);
+			print(avatar.getCru_Level_MaxExpValue());
+			print(getCurExpValue());
+		}
 		KBEngine.Event.registerOut("Avatar_valueChange_coin", this, "coinChange");
 		KBEngine.Event.registerOut("Avatar_valueChange_gem", this, "gemChange");
 		KBEngine.Event.registerOut("Avatar_valueChange_oil", this, "oilChange");

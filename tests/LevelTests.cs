@@ -20,6 +20,7 @@ public class LevelTests : GameTest
         Assert.Contains("Text \"15\"", Engine.Show("Canvas/gem"));
         Assert.Contains("oilText \"13\"", Engine.Show("Canvas"));
         Assert.Equal(0.5f, GameObject.Find("Canvas/expTr").GetComponent<Image>().fillAmount, 2);
+        Assert.Equal(100f, GameObject.Find("Canvas/expTr").GetComponent<RectTransform>().sizeDelta.y, 1);
 
         Player.eat = 30;
         Assert.Contains("bar [LessColor]", Engine.Show("Canvas/吃饭"));
@@ -139,6 +140,15 @@ public class LevelTests : GameTest
         Assert.Contains("  cur\n", Engine.Show(Row + "3"));
         Assert.Contains("  no\n  bg1-NO\n", Engine.Show(Row + "4"));
         Assert.Contains("Text \"36\"", Engine.Show("Canvas/levelShowPanel"));
+
+        // the scroll view reuses a row for later levels: level 6's place shows 15 without a second reward, then 24 without a third
+        LevelItemShow row = GameObject.Find(Row).GetComponent<LevelItemShow>();
+        row.Reload(null, 1);
+        Assert.Contains("Text \"15\"", Engine.Show(Row + "6"));
+        Assert.DoesNotContain("20000", Engine.Show(Row + "6"));
+        row.Reload(null, 2);
+        Assert.DoesNotContain("zsIcon", Engine.Show(Row + "6"));
+        row.Reload(null, 0);
 
         Engine.Tap(Row + "3");
         Engine.Run(1f);
