@@ -56,11 +56,12 @@ public class MeiRiTaskManager : MonoBehaviour {
 		DateTime date;
 		date = new DateTime();
 		date = DateTime.Now;
-		if(PlayerPrefs.GetInt(savedayKey,0) != date.Day) {
+		int today = date.Year * 10000 + date.Month * 100 + date.Day;//存的是年月日，旧存档存的是几号
+		if(PlayerPrefs.GetInt(savedayKey,0) != date.Day && PlayerPrefs.GetInt(savedayKey,0) != today) {
 			print(PlayerPrefs.GetInt(savedayKey, 0));
 			day++;
 			PlayerPrefs.SetInt(dayKey,day);
-			PlayerPrefs.SetInt(savedayKey,date.Day);
+			PlayerPrefs.SetInt(savedayKey,today);
 			print(PlayerPrefs.GetInt(savedayKey, 0));
 			print(PlayerPrefs.GetInt(dayKey, 0));
 		}
@@ -192,6 +193,8 @@ public class MeiRiTaskManager : MonoBehaviour {
 		audioManager.GetInstance().PlaySoundEffect("music/eff/得到宝箱");
 		MeiRiTaskManager.instance.btnGuang.SetActive(false);
 		PlayerPrefs.SetInt("meirijiangliBut" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), 1);
+		meiRiDajiangPanel.Find("重复获得1").gameObject.SetActive(false);
+		meiRiDajiangPanel.Find("重复获得2").gameObject.SetActive(false);
 		int dec = UnityEngine.Random.Range(0, 10);
 		if(dec == 9) {
 			string[] strs = shipininfos[UnityEngine.Random.Range(1, shipininfos.Length)].Split('\t');

@@ -59,6 +59,7 @@ public class MeiRiTaskPanel : MonoBehaviour
     }
     public void CheckTaskOk()
     {
+        if (getBut1.GetComponent<Image>().material.name == "cloneMat") Destroy(getBut1.GetComponent<Image>().material);
         if ((GetTaskJdNow(MeiRiTaskManager.instance.task1) / GetTaskJdMax(MeiRiTaskManager.instance.task1)) >= 1)
         {
             var mt = new Material(Shader.Find("Unlit/UIBianHui"));
@@ -90,6 +91,7 @@ public class MeiRiTaskPanel : MonoBehaviour
             getBut1.GetChild(0).GetComponent<Text>().color = new Color(0.8f, 0.8f, 0.8f);
             getBut1.GetComponent<Button>().enabled = false;
         }
+        if (getBut2.GetComponent<Image>().material.name == "cloneMat") Destroy(getBut2.GetComponent<Image>().material);
         if ((GetTaskJdNow(MeiRiTaskManager.instance.task2) / GetTaskJdMax(MeiRiTaskManager.instance.task2)) >= 1)
         {
             var mt = new Material(Shader.Find("Unlit/UIBianHui"));
@@ -121,6 +123,7 @@ public class MeiRiTaskPanel : MonoBehaviour
             getBut2.GetChild(0).GetComponent<Text>().color = new Color(0.8f, 0.8f, 0.8f);
             getBut2.GetComponent<Button>().enabled = false;
         }
+        if (getBut3.GetComponent<Image>().material.name == "cloneMat") Destroy(getBut3.GetComponent<Image>().material);
         if ((GetTaskJdNow(MeiRiTaskManager.instance.task3) / GetTaskJdMax(MeiRiTaskManager.instance.task3)) >= 1)
         {
             var mt = new Material(Shader.Find("Unlit/UIBianHui"));
@@ -435,6 +438,8 @@ public class MeiRiTaskPanel : MonoBehaviour
         dajiangBut.gameObject.SetActive(false);
         dajiangBut.parent.Find("大奖文字").gameObject.SetActive(false);
         dajiangBut.GetComponent<Button>().enabled = false;
+        dajiangPanel.Find("重复获得1").gameObject.SetActive(false);
+        dajiangPanel.Find("重复获得2").gameObject.SetActive(false);
         int jilv = UnityEngine.Random.Range(0, 10);
         if (jilv == 9)
         {

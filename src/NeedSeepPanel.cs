@@ -51,6 +51,7 @@ public class NeedSeepPanel : uiPanelBase
                 if (ADManager.Instance().RewardedVideoReady())
                 {
                     PlayAd();
+                    return;
                 }
             }
             catch (System.Exception)

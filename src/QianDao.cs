@@ -91,6 +91,7 @@ public class QianDao : MonoBehaviour
         csd = dt.Day;
         csm = dt.Month;
         csy = dt.Year;
+        System.DateTime yd = dt.AddDays(-1);//昨天，签到日存的是年月日，旧存档存的是几号
 
         print("数据存在");
         int pm = csm == 1 ? 12 : csm - 1;
@@ -113,9 +114,9 @@ public class QianDao : MonoBehaviour
                 maxd = 28;
             }
         }
-        if (cdd != csd)
+        if (cdd != csd && cdd != csy * 10000 + csm * 100 + csd)
         {
-            if (csd == 1 && cdd == maxd)
+            if (csd == 1 && cdd == maxd || cdd == yd.Year * 10000 + yd.Month * 100 + yd.Day)
             {
                 UpdateQdBtn(jd);
                 getIndex = jd;
@@ -218,7 +219,7 @@ public class QianDao : MonoBehaviour
         }
         
         PlayerPrefs.SetInt("qiandaojd", index);
-        PlayerPrefs.SetInt("qiandaoday", csd);
+        PlayerPrefs.SetInt("qiandaoday", csy * 10000 + csm * 100 + csd);
         PlayerPrefs.SetInt("qiandaoda",233);
         print(PlayerPrefs.GetInt("qiandaoday"));
 
@@ -268,6 +269,7 @@ public class QianDao : MonoBehaviour
         }
       
         qdType = 0;
+        isDaJiang = false;
         NextYinGai();
     }
 
@@ -312,6 +314,7 @@ public class QianDao : MonoBehaviour
                     }
                 }
                 qdType = 0;
+                isDaJiang = false;
                 NextYinGai();
                 Hide();
             });

@@ -88,7 +88,7 @@ public class ui_right : MonoBehaviour
     //有点状态需要锁住头顶需求图标  也没啥
     private bool showAnim()
     {
-        if (avatar.OBJ.GetComponent<AI>().mainState != MainState.接货 || avatar.OBJ.GetComponent<AI>().mainState != MainState.OP)
+        if (avatar.OBJ.GetComponent<AI>().mainState != MainState.接货 && avatar.OBJ.GetComponent<AI>().mainState != MainState.OP)
         {
             return false;
         }
