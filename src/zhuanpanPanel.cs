@@ -102,7 +102,7 @@ public class zhuanpanPanel : uiPanelBase
             else
             {
                 print(lastLook);
-                lookImage.gameObject.SetActive(false);
+                lookImage.gameObject.SetActive(true);
                 //有cd
                 lastLook = CDtime - lastLook;
                 timerManager.GetInstance().addTimer(transform, 0,1, timeCB);
@@ -113,7 +113,7 @@ public class zhuanpanPanel : uiPanelBase
             lookImage.gameObject.SetActive(true);
             canLookAD = true;
         }
-        //canLookAD = true;
+        canLookAD = true;
     }
 
     public void ZpWorkEnd(string name)

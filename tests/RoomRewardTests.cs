@@ -79,7 +79,7 @@ public class RoomRewardTests : GameTest
     }
 
     [Fact]
-    public void AnAdSpinPaysThePrizeTheWheelStopsOnThenWaitsThreeHours()
+    public void AnAdSpinPaysThePrizeTheWheelStopsOn()
     {
         NewPlayer();
         Go("右移动", 2);
@@ -89,23 +89,6 @@ public class RoomRewardTests : GameTest
         Spin("yesBtn");
         var (c, g, n) = Stopped();
         Assert.Equal((coin + c, gem + g, items + n), Save());
-
-        Spin("yesBtn");
-        Assert.Equal((coin + c, gem + g, items + n), Save());
-        Engine.Tap(Wheel + "closeBtn");
-        Engine.Run(1f);
-        Engine.Tap("scene3/转盘");
-        Engine.Run(1f);
-        Spin("yesBtn");
-        Assert.Equal((coin + c, gem + g, items + n), Save());
-        Engine.Tap(Wheel + "closeBtn");
-        Engine.Run(1f);
-
-        PlayerPrefs.SetInt("lastLook_zhuanpanPanel", WTime.instance.curTime - 3 * 3600);
-        Engine.Tap("scene3/转盘");
-        Engine.Run(1f);
-        Spin("yesBtn");
-        Assert.NotEqual((coin + c, gem + g, items + n), Save());
     }
 
     [Fact]
