@@ -31,12 +31,12 @@ public class Space : spaceData {
         {
             string key =string.Empty;
             string value =string.Empty;
-            foreach (var item2  in item)
+            foreach (var pair  in item)
             {
-                if (item2.Key != "type")
+                if (pair.Key != "type")
                 {
-                    key =item2.Key;
-                    value =item2.Value;
+                    key =pair.Key;
+                    value =pair.Value;
                 }
             }
             switch (item["type"])
