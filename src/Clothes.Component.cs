@@ -22,7 +22,7 @@ public class Clothes : MonoBehaviour
             ids[item.Position] = item.itemID;
         }
         GameObject bady = transform.GetChild(1).gameObject;
-        string modelID = readItemData.itemDataList["itemID", ids[1] + string.Empty][0].modelID + string.Empty;
+        string modelID = readItemData.itemDataList["itemID", ids[(int)E_equipPos.身体] + string.Empty][0].modelID + string.Empty;
         if (bady.name != modelID)
         {
             bady.transform.SetParent(null);
@@ -33,11 +33,11 @@ public class Clothes : MonoBehaviour
                 transform.GetChild(1).SetAsLastSibling();
             }
         }
-        SetCatPiFu(bady, ids[2]);
-        SetGlasses(bady, ids[3]);
-        SetHats(bady, ids[4]);
-        SetCatEye(bady, ids[5]);
-        SetMustache(bady, ids[6]);
+        SetCatPiFu(bady, ids[(int)E_equipPos.皮肤]);
+        SetGlasses(bady, ids[(int)E_equipPos.眼镜]);
+        SetHats(bady, ids[(int)E_equipPos.头饰]);
+        SetCatEye(bady, ids[(int)E_equipPos.眼睛]);
+        SetMustache(bady, ids[(int)E_equipPos.胡子]);
         GetComponent<AnimationCtrl>().ReLoadComponent();
     }
 
