@@ -67,8 +67,8 @@ public class soap : MonoBehaviour, IDragHandler, IBeginDragHandler
         Vector2 mouse = Input.mousePosition;
 
         Vector2 world;
-        bool return_b = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, camera, out world);
-        if (return_b)
+        bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, camera, out world);
+        if (success)
         {
             offset = rect.anchoredPosition - world;
         }
@@ -82,8 +82,7 @@ public class soap : MonoBehaviour, IDragHandler, IBeginDragHandler
         bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, camera, out worldPoint);
         if (success)
         {
-            Vector2 a = offset + worldPoint;
-            rect.anchoredPosition = a;
+            rect.anchoredPosition = offset + worldPoint;
 
         }
     }
@@ -101,8 +100,7 @@ public class soap : MonoBehaviour, IDragHandler, IBeginDragHandler
         bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, eventData.enterEventCamera, out worldPoint);
         if (success)
         {
-            Vector2 a = offset + worldPoint;
-            rect.anchoredPosition = a;
+            rect.anchoredPosition = offset + worldPoint;
 
         }
 	}
@@ -112,8 +110,8 @@ public class soap : MonoBehaviour, IDragHandler, IBeginDragHandler
         Vector2 mouse = Input.mousePosition;
 
         Vector2 world;
-        bool return_b = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, eventData.enterEventCamera, out world);
-        if (return_b)
+        bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, eventData.enterEventCamera, out world);
+        if (success)
         {
             offset = rect.anchoredPosition - world;
         }
