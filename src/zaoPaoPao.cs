@@ -24,15 +24,15 @@ public class zaoPaoPao : MonoBehaviour
     }
 
     bool checkIsOk(Transform tr) {
-        int a = 0;
+        int count = 0;
         foreach (Transform item in tr)
         {
             if (item.GetChild(0).gameObject.activeSelf) {
-                a += 1;
+                count += 1;
             }
         }
 
-        if (a >= 8)
+        if (count >= 8)
         {
             return true;
         }
