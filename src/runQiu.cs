@@ -290,19 +290,19 @@ public class runQiu : MonoBehaviour {
         else
         {
             isRun = true;
-            int b;
+            int moveDir;
             if (posTr.position.x > 0)
             {
                 dir = Vector3.forward;
-                b = 1;
+                moveDir = 1;
             }
             else
             {
                 dir = Vector3.back;
-                b = -1;
+                moveDir = -1;
             }
            Vector3 movePOs =new Vector3(ClickPos.x,_move.transform.position.y, _move.transform.position.z);
-            _move.showMove(b);
+            _move.showMove(moveDir);
         }
     }
 }
