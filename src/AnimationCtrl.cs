@@ -76,9 +76,9 @@ public class AnimationCtrl : MonoBehaviour
         {
             return string.Empty;
         }
-        var tempstr = animator.GetCurrentAnimatorClipInfo(0);
+        var clipInfos = animator.GetCurrentAnimatorClipInfo(0);
 
-        return tempstr.Length == 0 ? string.Empty : tempstr[0].clip.name;
+        return clipInfos.Length == 0 ? string.Empty : clipInfos[0].clip.name;
     }
 
     public float GetAnimTime()
