@@ -539,9 +539,9 @@ public class AI : MonoBehaviour
         {
             return;
         }
-        float nums = UnityEngine.Random.Range(1f, 2f);
+        float delay = UnityEngine.Random.Range(1f, 2f);
         stopSound();
-        空闲计时器 = timerManager.GetInstance().addTimer(nums, (int timerID, object userData) =>
+        空闲计时器 = timerManager.GetInstance().addTimer(delay, (int timerID, object userData) =>
             {
                 _idleState = idleState.无;
                 空闲计时器 = 0;
