@@ -3,17 +3,17 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material[] list;
+        Material[] ownMaterials;
 
         // Starts with one blank material.
         public Material[] materials
         {
             get
             {
-                if (list == null) list = new[] { new Material(Shader.Find("Standard")) };
-                return list;
+                if (ownMaterials == null) ownMaterials = new[] { new Material(Shader.Find("Standard")) };
+                return ownMaterials;
             }
-            set { list = value; }
+            set { ownMaterials = value; }
         }
 
         public Material material
