@@ -77,45 +77,45 @@ public class fantuxingPanel : MonoBehaviour
 		isDouble = false;
 		upffp = null;
 		nowLevel = i;
-		selectRoot.SetActive(value: false);
-		startRoot.SetActive(value: true);
-		startRoot.transform.GetChild(1).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(2).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(3).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(4).gameObject.SetActive(value: false);
+		selectRoot.SetActive(false);
+		startRoot.SetActive(true);
+		startRoot.transform.GetChild(1).gameObject.SetActive(false);
+		startRoot.transform.GetChild(2).gameObject.SetActive(false);
+		startRoot.transform.GetChild(3).gameObject.SetActive(false);
+		startRoot.transform.GetChild(4).gameObject.SetActive(false);
 		switch (i)
 		{
 		case 1:
 			L1Init();
-			startRoot.transform.GetChild(1).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(1).gameObject.SetActive(true);
 			break;
 		case 2:
 			L1Init();
-			startRoot.transform.GetChild(1).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(1).gameObject.SetActive(true);
 			break;
 		case 3:
 			L2Init();
-			startRoot.transform.GetChild(2).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(2).gameObject.SetActive(true);
 			break;
 		case 4:
 			L2Init();
-			startRoot.transform.GetChild(2).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(2).gameObject.SetActive(true);
 			break;
 		case 5:
 			L3Init();
-			startRoot.transform.GetChild(3).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(3).gameObject.SetActive(true);
 			break;
 		case 6:
 			L3Init();
-			startRoot.transform.GetChild(3).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(3).gameObject.SetActive(true);
 			break;
 		case 7:
 			L4Init();
-			startRoot.transform.GetChild(4).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(4).gameObject.SetActive(true);
 			break;
 		case 8:
 			L4Init();
-			startRoot.transform.GetChild(4).gameObject.SetActive(value: true);
+			startRoot.transform.GetChild(4).gameObject.SetActive(true);
 			break;
 		}
 		Time.timeScale = 1f;
@@ -128,28 +128,28 @@ public class fantuxingPanel : MonoBehaviour
 		itemList = new List<int>();
 		for (int i = 0; i < 4; i++)
 		{
-			int item = RanInt();
-			indexList.Add(item);
-			int item2 = RanItemInt(8);
-			itemList.Add(item2);
-			int item3 = RanItemInt(8);
-			itemList.Add(item3);
-			if (startRoot.transform.GetChild(1).GetChild(item2).GetComponent<fanfanleItem>()
+			int index = RanInt();
+			indexList.Add(index);
+			int card1 = RanItemInt(8);
+			itemList.Add(card1);
+			int card2 = RanItemInt(8);
+			itemList.Add(card2);
+			if (startRoot.transform.GetChild(1).GetChild(card1).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(1).GetChild(item2).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(1).GetChild(card1).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			if (startRoot.transform.GetChild(1).GetChild(item3).GetComponent<fanfanleItem>()
+			if (startRoot.transform.GetChild(1).GetChild(card2).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(1).GetChild(item3).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(1).GetChild(card2).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			startRoot.transform.GetChild(1).GetChild(item2).GetComponent<fanfanleItem>()
-				.Init(item);
-			startRoot.transform.GetChild(1).GetChild(item3).GetComponent<fanfanleItem>()
-				.Init(item);
+			startRoot.transform.GetChild(1).GetChild(card1).GetComponent<fanfanleItem>()
+				.Init(index);
+			startRoot.transform.GetChild(1).GetChild(card2).GetComponent<fanfanleItem>()
+				.Init(index);
 		}
 	}
 
@@ -160,28 +160,28 @@ public class fantuxingPanel : MonoBehaviour
 		itemList = new List<int>();
 		for (int i = 0; i < 6; i++)
 		{
-			int item = RanInt();
-			indexList.Add(item);
-			int item2 = RanItemInt(12);
-			itemList.Add(item2);
-			int item3 = RanItemInt(12);
-			itemList.Add(item3);
-			if (startRoot.transform.GetChild(2).GetChild(item2).GetComponent<fanfanleItem>()
+			int index = RanInt();
+			indexList.Add(index);
+			int card1 = RanItemInt(12);
+			itemList.Add(card1);
+			int card2 = RanItemInt(12);
+			itemList.Add(card2);
+			if (startRoot.transform.GetChild(2).GetChild(card1).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(2).GetChild(item2).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(2).GetChild(card1).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			if (startRoot.transform.GetChild(2).GetChild(item3).GetComponent<fanfanleItem>()
+			if (startRoot.transform.GetChild(2).GetChild(card2).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(2).GetChild(item3).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(2).GetChild(card2).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			startRoot.transform.GetChild(2).GetChild(item2).GetComponent<fanfanleItem>()
-				.Init(item);
-			startRoot.transform.GetChild(2).GetChild(item3).GetComponent<fanfanleItem>()
-				.Init(item);
+			startRoot.transform.GetChild(2).GetChild(card1).GetComponent<fanfanleItem>()
+				.Init(index);
+			startRoot.transform.GetChild(2).GetChild(card2).GetComponent<fanfanleItem>()
+				.Init(index);
 		}
 	}
 
@@ -192,28 +192,28 @@ public class fantuxingPanel : MonoBehaviour
 		itemList = new List<int>();
 		for (int i = 0; i < 12; i++)
 		{
-			int item = RanInt();
-			indexList.Add(item);
-			int item2 = RanItemInt(24);
-			itemList.Add(item2);
-			int item3 = RanItemInt(24);
-			itemList.Add(item3);
-			if (startRoot.transform.GetChild(3).GetChild(item2).GetComponent<fanfanleItem>()
+			int index = RanInt();
+			indexList.Add(index);
+			int card1 = RanItemInt(24);
+			itemList.Add(card1);
+			int card2 = RanItemInt(24);
+			itemList.Add(card2);
+			if (startRoot.transform.GetChild(3).GetChild(card1).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(3).GetChild(item2).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(3).GetChild(card1).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			if (startRoot.transform.GetChild(3).GetChild(item3).GetComponent<fanfanleItem>()
+			if (startRoot.transform.GetChild(3).GetChild(card2).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(3).GetChild(item3).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(3).GetChild(card2).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			startRoot.transform.GetChild(3).GetChild(item2).GetComponent<fanfanleItem>()
-				.Init(item);
-			startRoot.transform.GetChild(3).GetChild(item3).GetComponent<fanfanleItem>()
-				.Init(item);
+			startRoot.transform.GetChild(3).GetChild(card1).GetComponent<fanfanleItem>()
+				.Init(index);
+			startRoot.transform.GetChild(3).GetChild(card2).GetComponent<fanfanleItem>()
+				.Init(index);
 		}
 	}
 
@@ -224,49 +224,49 @@ public class fantuxingPanel : MonoBehaviour
 		itemList = new List<int>();
 		for (int i = 0; i < 20; i++)
 		{
-			int item = RanInt();
-			indexList.Add(item);
-			int item2 = RanItemInt(40);
-			itemList.Add(item2);
-			int item3 = RanItemInt(40);
-			itemList.Add(item3);
-			if (startRoot.transform.GetChild(4).GetChild(item2).GetComponent<fanfanleItem>()
+			int index = RanInt();
+			indexList.Add(index);
+			int card1 = RanItemInt(40);
+			itemList.Add(card1);
+			int card2 = RanItemInt(40);
+			itemList.Add(card2);
+			if (startRoot.transform.GetChild(4).GetChild(card1).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(4).GetChild(item2).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(4).GetChild(card1).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			if (startRoot.transform.GetChild(4).GetChild(item3).GetComponent<fanfanleItem>()
+			if (startRoot.transform.GetChild(4).GetChild(card2).GetComponent<fanfanleItem>()
 				.ftxPanel == null)
 			{
-				startRoot.transform.GetChild(4).GetChild(item3).GetComponent<fanfanleItem>()
+				startRoot.transform.GetChild(4).GetChild(card2).GetComponent<fanfanleItem>()
 					.ftxPanel = this;
 			}
-			startRoot.transform.GetChild(4).GetChild(item2).GetComponent<fanfanleItem>()
-				.Init(item);
-			startRoot.transform.GetChild(4).GetChild(item3).GetComponent<fanfanleItem>()
-				.Init(item);
+			startRoot.transform.GetChild(4).GetChild(card1).GetComponent<fanfanleItem>()
+				.Init(index);
+			startRoot.transform.GetChild(4).GetChild(card2).GetComponent<fanfanleItem>()
+				.Init(index);
 		}
 	}
 
 	public int RanInt()
 	{
-		int num = UnityEngine.Random.Range(1, 29);
-		if (indexList.Contains(num))
+		int index = UnityEngine.Random.Range(1, 29);
+		if (indexList.Contains(index))
 		{
-			num = RanInt();
+			index = RanInt();
 		}
-		return num;
+		return index;
 	}
 
 	public int RanItemInt(int max)
 	{
-		int num = UnityEngine.Random.Range(0, max);
-		if (itemList.Contains(num))
+		int card = UnityEngine.Random.Range(0, max);
+		if (itemList.Contains(card))
 		{
-			num = RanItemInt(max);
+			card = RanItemInt(max);
 		}
-		return num;
+		return card;
 	}
 
 	public void ItemClick(Transform tra)
@@ -301,34 +301,34 @@ public class fantuxingPanel : MonoBehaviour
 	{
 		if (syCount <= 0)
 		{
-			startRoot.SetActive(value: false);
-			startRoot.transform.GetChild(1).gameObject.SetActive(value: false);
-			startRoot.transform.GetChild(2).gameObject.SetActive(value: false);
-			startRoot.transform.GetChild(3).gameObject.SetActive(value: false);
-			startRoot.transform.GetChild(4).gameObject.SetActive(value: false);
+			startRoot.SetActive(false);
+			startRoot.transform.GetChild(1).gameObject.SetActive(false);
+			startRoot.transform.GetChild(2).gameObject.SetActive(false);
+			startRoot.transform.GetChild(3).gameObject.SetActive(false);
+			startRoot.transform.GetChild(4).gameObject.SetActive(false);
 			if (DoubleBtn != null)
 			{
 				try
 				{
 					if (GetInstance<ADManager>.Instance().RewardedVideoReady())
 					{
-						DoubleBtn.gameObject.SetActive(value: true);
+						DoubleBtn.gameObject.SetActive(true);
 						EventInterface.AddOnEvent(DoubleBtn.transform, DoubleGold);
 					}
 					else
 					{
-						DoubleBtn.gameObject.SetActive(value: false);
+						DoubleBtn.gameObject.SetActive(false);
 					}
 				}
 				catch (Exception)
 				{
-					DoubleBtn.gameObject.SetActive(value: false);
+					DoubleBtn.gameObject.SetActive(false);
 				}
 			}
 			avatar.happy += 10 + nowLevel;
-			pausePanel.SetActive(value: false);
-			overPanel.SetActive(value: true);
-			jsroot.SetActive(value: true);
+			pausePanel.SetActive(false);
+			overPanel.SetActive(true);
+			jsroot.SetActive(true);
 			getGoldText.text = GetGoldCount().ToString();
 			getOilText.text = GetOilCount().ToString();
 			PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey)) + GetGoldCount());
@@ -350,7 +350,7 @@ public class fantuxingPanel : MonoBehaviour
 		GetInstance<ADManager>.Instance().PlayRewardedVideo(delegate
 		{
 			TDGManager.GetInstance().AddEvent("小游戏奖励翻倍");
-			DoubleBtn.gameObject.SetActive(value: false);
+			DoubleBtn.gameObject.SetActive(false);
 			PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetGoldKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey)) + GetGoldCount());
 			PlayerPrefs.SetInt(MeiRiTaskManager.instance.miniGamGetOilKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey), PlayerPrefs.GetInt(MeiRiTaskManager.instance.miniGamGetOilKey + "|" + PlayerPrefs.GetInt(MeiRiTaskManager.instance.dayKey)) + GetOilCount());
 			avatar.coin += GetGoldCount();
@@ -361,43 +361,43 @@ public class fantuxingPanel : MonoBehaviour
 
 	public void Back()
 	{
-		startRoot.SetActive(value: false);
-		startRoot.transform.GetChild(1).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(2).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(3).gameObject.SetActive(value: false);
-		startRoot.transform.GetChild(4).gameObject.SetActive(value: false);
-		selectRoot.SetActive(value: true);
+		startRoot.SetActive(false);
+		startRoot.transform.GetChild(1).gameObject.SetActive(false);
+		startRoot.transform.GetChild(2).gameObject.SetActive(false);
+		startRoot.transform.GetChild(3).gameObject.SetActive(false);
+		startRoot.transform.GetChild(4).gameObject.SetActive(false);
+		selectRoot.SetActive(true);
 	}
 
 	public int GetGoldCount()
 	{
 		int result = 0;
-		string[] array = pipiboxlist[4].Split('\t');
+		string[] gamelist = pipiboxlist[4].Split('\t');
 		switch (nowLevel)
 		{
 		case 1:
-			result = int.Parse(array[1]);
+			result = int.Parse(gamelist[1]);
 			break;
 		case 2:
-			result = int.Parse(array[1]);
+			result = int.Parse(gamelist[1]);
 			break;
 		case 3:
-			result = int.Parse(array[3]);
+			result = int.Parse(gamelist[3]);
 			break;
 		case 4:
-			result = int.Parse(array[3]);
+			result = int.Parse(gamelist[3]);
 			break;
 		case 5:
-			result = int.Parse(array[5]);
+			result = int.Parse(gamelist[5]);
 			break;
 		case 6:
-			result = int.Parse(array[5]);
+			result = int.Parse(gamelist[5]);
 			break;
 		case 7:
-			result = int.Parse(array[7]);
+			result = int.Parse(gamelist[7]);
 			break;
 		case 8:
-			result = int.Parse(array[7]);
+			result = int.Parse(gamelist[7]);
 			break;
 		}
 		return result;
@@ -406,32 +406,32 @@ public class fantuxingPanel : MonoBehaviour
 	public int GetOilCount()
 	{
 		int result = 0;
-		string[] array = pipiboxlist[4].Split('\t');
+		string[] gamelist = pipiboxlist[4].Split('\t');
 		switch (nowLevel)
 		{
 		case 1:
-			result = int.Parse(array[2]);
+			result = int.Parse(gamelist[2]);
 			break;
 		case 2:
-			result = int.Parse(array[2]);
+			result = int.Parse(gamelist[2]);
 			break;
 		case 3:
-			result = int.Parse(array[4]);
+			result = int.Parse(gamelist[4]);
 			break;
 		case 4:
-			result = int.Parse(array[4]);
+			result = int.Parse(gamelist[4]);
 			break;
 		case 5:
-			result = int.Parse(array[6]);
+			result = int.Parse(gamelist[6]);
 			break;
 		case 6:
-			result = int.Parse(array[6]);
+			result = int.Parse(gamelist[6]);
 			break;
 		case 7:
-			result = int.Parse(array[8]);
+			result = int.Parse(gamelist[8]);
 			break;
 		case 8:
-			result = int.Parse(array[8]);
+			result = int.Parse(gamelist[8]);
 			break;
 		}
 		return result;
@@ -446,18 +446,18 @@ public class fantuxingPanel : MonoBehaviour
 	{
 		audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 		Time.timeScale = 0f;
-		pausePanel.SetActive(value: true);
-		overPanel.SetActive(value: false);
-		jsroot.SetActive(value: true);
+		pausePanel.SetActive(true);
+		overPanel.SetActive(false);
+		jsroot.SetActive(true);
 	}
 
 	public void PauseHide()
 	{
 		audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 		Time.timeScale = 1f;
-		pausePanel.SetActive(value: false);
-		overPanel.SetActive(value: false);
-		jsroot.SetActive(value: false);
+		pausePanel.SetActive(false);
+		overPanel.SetActive(false);
+		jsroot.SetActive(false);
 	}
 
 	public void GoHome()
@@ -466,10 +466,10 @@ public class fantuxingPanel : MonoBehaviour
 		Time.timeScale = 1f;
 		if (timeGo != null)
 		{
-			UnityEngine.Object.Destroy(timeGo);
+			Destroy(timeGo);
 		}
 		print("GoHome");
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public void ResGame()
@@ -477,20 +477,20 @@ public class fantuxingPanel : MonoBehaviour
 		audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 		Time.timeScale = 1f;
 		print("Res");
-		pausePanel.SetActive(value: false);
-		overPanel.SetActive(value: false);
-		jsroot.SetActive(value: false);
-		selectRoot.SetActive(value: true);
-		startRoot.SetActive(value: false);
+		pausePanel.SetActive(false);
+		overPanel.SetActive(false);
+		jsroot.SetActive(false);
+		selectRoot.SetActive(true);
+		startRoot.SetActive(false);
 	}
 
 	public void NextLevel()
 	{
 		audioManager.GetInstance().PlaySoundEffect("music/btnCommon");
 		Time.timeScale = 1f;
-		pausePanel.SetActive(value: false);
-		overPanel.SetActive(value: false);
-		jsroot.SetActive(value: false);
+		pausePanel.SetActive(false);
+		overPanel.SetActive(false);
+		jsroot.SetActive(false);
 		if (nowLevel < 8)
 		{
 			nowLevel++;
