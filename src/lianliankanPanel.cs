@@ -13,9 +13,9 @@ public class lianliankanPanel : MonoBehaviour
     List<Node> NodeList;
     Dictionary<GameObject, int> IndexDic;
     private enum Dir { up, down, left, right }
-    List<GameObject> gos = new List<GameObject>();
+    List<GameObject> tiles = new List<GameObject>();
     List<GameObject> goss = new List<GameObject>();
-    List<GameObject> goes = new List<GameObject>();
+    List<GameObject> edgeTiles = new List<GameObject>();
     List<GameObject> goess = new List<GameObject>();
     public List<GameObject> allTile;
 
@@ -90,7 +90,7 @@ public class lianliankanPanel : MonoBehaviour
     public GameObject btns1root;
     public GameObject btns2root;
 
-    int si;
+    int tileIndex;
 
 	// Use this for initialization
 	void Start () {
@@ -197,9 +197,9 @@ public class lianliankanPanel : MonoBehaviour
         gameScoreText.text = score.ToString();
         g1.GetComponent<GridLayoutGroup>().enabled = true;
         //清空gameobject集合
-        this.gos = new List<GameObject>();
+        this.tiles = new List<GameObject>();
         this.goss = new List<GameObject>();
-        this.goes = new List<GameObject>();
+        this.edgeTiles = new List<GameObject>();
         this.goess = new List<GameObject>();
 
         this.syTile = new List<GameObject>();
@@ -223,13 +223,13 @@ public class lianliankanPanel : MonoBehaviour
             var go = Instantiate(tilePrefab, g1);
             go.transform.GetChild(2).GetComponent<Image>().sprite = item;
             go.transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => OnClick(go));
-            gos.Add(go);
+            tiles.Add(go);
             syTile.Add(go);
         }
         for (int i = 0; i < (2 * Row + 2 * Col) + 4; i++)
         {
             var go = Instantiate(edgetilePrefab, g2);
-            goes.Add(go);
+            edgeTiles.Add(go);
         }
         Invoke("Add1", 0.1f);
         for (int i = 0; i < (Row + 2) * (Col + 2); i++)
@@ -261,67 +261,67 @@ public class lianliankanPanel : MonoBehaviour
     {
         for (int i = 0; i < (Row + 2) * (Col + 2); i++)
         {
-            var disX = gos[1].transform.position.x - gos[0].transform.position.x;
-            var disY = gos[0].transform.position.y - gos[Row].transform.position.y;
+            var disX = tiles[1].transform.position.x - tiles[0].transform.position.x;
+            var disY = tiles[0].transform.position.y - tiles[Row].transform.position.y;
             if (i == 0)
             {
                 print(disX);
                 print(disY);
-                goes[0].transform.position = gos[0].transform.position + new Vector3(-disX, disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[0].transform.position + new Vector3(-disX, disY, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i == Row + 1)
             {
-                goes[0].transform.position = gos[Row - 1].transform.position + new Vector3(disX, disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[Row - 1].transform.position + new Vector3(disX, disY, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i == (Row + 2) * (Col + 1))
             {
-                goes[0].transform.position = gos[(Row) * (Col - 1)].transform.position + new Vector3(-disX, -disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[(Row) * (Col - 1)].transform.position + new Vector3(-disX, -disY, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i == (Row + 2) * (Col + 2) - 1)
             {
-                goes[0].transform.position = gos[(Row) * (Col) - 1].transform.position + new Vector3(disX, -disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[(Row) * (Col) - 1].transform.position + new Vector3(disX, -disY, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i < Row + 2)
             {
-                goes[0].transform.position = gos[i - 1].transform.position + new Vector3(0, disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[i - 1].transform.position + new Vector3(0, disY, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i >= (Row + 2) * (Col + 1))
             {
-                goes[0].transform.position = gos[i - 3 - ((Row * 2) + (Col * 2))].transform.position +
+                edgeTiles[0].transform.position = tiles[i - 3 - ((Row * 2) + (Col * 2))].transform.position +
                         new Vector3(0, -disY, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i % (Row + 2) == 0)
             {
-                goes[0].transform.position = gos[(i / (Row + 2) - 1) * Row].transform.position + new Vector3(-disX, 0, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                edgeTiles[0].transform.position = tiles[(i / (Row + 2) - 1) * Row].transform.position + new Vector3(-disX, 0, 0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else if (i % (Row + 2) == 0 || i % (Row + 2) == Row + 1)
             {
-                goes[0].transform.position = gos[(i / (Row + 2) - 1) * Row + Row - 1].transform.position +
+                edgeTiles[0].transform.position = tiles[(i / (Row + 2) - 1) * Row + Row - 1].transform.position +
                         new Vector3(disX, 0, 0);
-                allTile.Add(goes[0]);
-                goes.RemoveAt(0);
+                allTile.Add(edgeTiles[0]);
+                edgeTiles.RemoveAt(0);
             }
             else
             {
-                allTile.Add(gos[si]);
-                si++;
+                allTile.Add(tiles[tileIndex]);
+                tileIndex++;
             }
         }
-        si = 0;
+        tileIndex = 0;
         g1.GetComponent<GridLayoutGroup>().enabled = false;
         this.isStart = true;
     }
