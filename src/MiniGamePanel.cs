@@ -86,7 +86,7 @@ public class MiNiGamePanel : uiPanelBase
 
     private void Click(Transform tr)
     {
-        Util.DoBtnAnim(tr, value: 0.15f);
+        Util.DoBtnAnim(tr, 0.15f);
         audioManager.GetInstance().PlayButtonClick();
         if (tr == fishGameBtn)
         {
