@@ -71,13 +71,13 @@ public class FishTask
 	public void initTask()
 	{
 		init();
-		int num = Random.Range(0, 2);
-		if (num == 0)
+		int taskKind = Random.Range(0, 2);
+		if (taskKind == 0)
 		{
 			taskType = TaskType.积分;
 			targetScore = 400;
-			fishIcon.gameObject.SetActive(value: false);
-			scoreImageTr.gameObject.SetActive(value: true);
+			fishIcon.gameObject.SetActive(false);
+			scoreImageTr.gameObject.SetActive(true);
 		}
 		else
 		{
@@ -85,27 +85,27 @@ public class FishTask
 			targetfishType = Random.Range(1, 11);
 			targetfishCount = 5;
 			fishIcon.sprite = Root.parent.GetComponent<fishPanel>().FishScores[targetfishType - 1].Fish;
-			fishIcon.gameObject.SetActive(value: true);
-			scoreImageTr.gameObject.SetActive(value: false);
+			fishIcon.gameObject.SetActive(true);
+			scoreImageTr.gameObject.SetActive(false);
 		}
-		int num2 = Random.Range(0, 2);
-		goftType = num2;
-		if (num2 == 0)
+		int rewardKind = Random.Range(0, 2);
+		goftType = rewardKind;
+		if (rewardKind == 0)
 		{
 			rewardGold = 50;
-			Root.Find("积分").gameObject.SetActive(value: true);
-			Root.Find("鱼").gameObject.SetActive(value: false);
+			Root.Find("积分").gameObject.SetActive(true);
+			Root.Find("鱼").gameObject.SetActive(false);
 			rewardColdText.text = "+" + rewardGold;
 		}
 		else
 		{
 			rewardItemId = 10016;
 			rewardItemCount = 2;
-			Root.Find("积分").gameObject.SetActive(value: false);
-			Root.Find("鱼").gameObject.SetActive(value: true);
+			Root.Find("积分").gameObject.SetActive(false);
+			Root.Find("鱼").gameObject.SetActive(true);
 			rewardfishCount.text = "+" + rewardItemCount;
 		}
-		if (num == 0)
+		if (taskKind == 0)
 		{
 			cur_ScoreText.text = Cur_Score + "/" + targetScore;
 		}
