@@ -177,24 +177,24 @@ public class fishPanel : uiPanelBase {
                         cur_ += adds;
                         _miniGameUICon.addScore(adds);
                         if (cur_ >= 20) {
-                            int temp2 = cur_ / 20;
-                            var temp3 = cur_ % 20;
-                            milkCount += temp2;
-                            cur_ = temp3;
-                            _miniGameUICon.addMilkCount(temp2);
+                            int milkAdd = cur_ / 20;
+                            var scoreLeft = cur_ % 20;
+                            milkCount += milkAdd;
+                            cur_ = scoreLeft;
+                            _miniGameUICon.addMilkCount(milkAdd);
                         }
 
                         getFish = true;
                         audioManager.GetInstance().PlaySoundEffect("music/eff/钓到鱼的提示音");
                         KBEngine.Event.fireOut("catAnimShowCb", "get");
-                        var temp = UnityEngine.Object.Instantiate(AddScoreText, FishRoot);
-                        Text text = temp.GetComponent<Text>();
+                        var scoreTextTr = Instantiate(AddScoreText, FishRoot);
+                        Text text = scoreTextTr.GetComponent<Text>();
                         text.text = "+" + adds;
-                        temp.transform.position = FishGetting.transform.position;
-                        temp.transform.DOLocalMoveY(20, .1f*10);
-                        temp.gameObject.SetActive(true);
+                        scoreTextTr.transform.position = FishGetting.transform.position;
+                        scoreTextTr.transform.DOLocalMoveY(20, .1f*10);
+                        scoreTextTr.gameObject.SetActive(true);
                         text.DOFade(0, 0.1f * 10).OnKill(() => {
-                            UnityEngine.Object.Destroy(temp.gameObject);
+                            Destroy(scoreTextTr.gameObject);
                         });
                         FishGetting.GetComponent<Image>().DOFade(0, 0.1f*5).SetEase(Ease.Linear)
                             .OnKill(() => {
@@ -231,8 +231,8 @@ public class fishPanel : uiPanelBase {
             audioManager.GetInstance().PlaySoundEffect("music/eff/321开始");
             timerManager.GetInstance().addTimer(transform, 4, (id, userData) => daijishi.gameObject.SetActive(false));
       
-        foreach (var VARIABLE in cur_allFish) {
-            Destroy(VARIABLE);
+        foreach (var fish in cur_allFish) {
+            Destroy(fish);
         }
             cur_allFish.Clear();
             if (FishGetting != null) {
@@ -275,11 +275,11 @@ public class fishPanel : uiPanelBase {
     }
 
     void createFish() {
-        var temp = cur_allFish.Where(n => Mathf.Abs(n.transform.localPosition.x) > Screen.width / 2 + 250).ToList();
+        var outFish = cur_allFish.Where(n => Mathf.Abs(n.transform.localPosition.x) > Screen.width / 2 + 250).ToList();
 
-        cur_allFish = cur_allFish.Where(n => !temp.Contains(n)).ToList();
-        foreach (var VARIABLE in temp) {
-            Destroy(VARIABLE);
+        cur_allFish = cur_allFish.Where(n => !outFish.Contains(n)).ToList();
+        foreach (var oldFish in outFish) {
+            Destroy(oldFish);
         }
 
         if (UnityEngine.Random.value < 0.7 - cur_allFish.Count * 0.05) {
@@ -288,13 +288,13 @@ public class fishPanel : uiPanelBase {
             int r = UnityEngine.Random.Range(0, total);
             int indexsum = 0;
             Transform fish = null;
-            foreach (var VARIABLE in FishScores) {
-                if (r - indexsum < VARIABLE.Prob) {
-                    fish = allFish.First(n => n.GetComponent<Image>().sprite == VARIABLE.Fish);
+            foreach (var fishScore in FishScores) {
+                if (r - indexsum < fishScore.Prob) {
+                    fish = allFish.First(n => n.GetComponent<Image>().sprite == fishScore.Fish);
                     break;
                 }
 
-                indexsum += VARIABLE.Prob;
+                indexsum += fishScore.Prob;
             }
 
             var newFish = Instantiate(fish, FishRoot);
