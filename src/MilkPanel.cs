@@ -71,7 +71,7 @@ public class MilkPanel : uiPanelBase
         TDGManager.GetInstance().OnBegin("小游戏挤牛奶");
         if (this.settingPanel == null)
         {
-            this.settingPanel = base.transform.parent.Find("settingPanel");
+            this.settingPanel = transform.parent.Find("settingPanel");
         }
 
         settingPanel_goHomeBtn = this.settingPanel.Find("goHome");

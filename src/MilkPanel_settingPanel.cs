@@ -63,7 +63,7 @@ public class MilkPanel_settingPanel : MonoBehaviour
                 if (ADManager.Instance().RewardedVideoReady())
                 {
                     doubleGoldBtn.gameObject.SetActive(true);
-                    Util.DoBtnAnim(doubleGoldBtn, value: 0.15f);
+                    Util.DoBtnAnim(doubleGoldBtn, 0.15f);
                     EventInterface.AddOnEvent(doubleGoldBtn, Click);
                 }
                 else
