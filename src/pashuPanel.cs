@@ -442,8 +442,7 @@ public class pashuPanel : MonoBehaviour
             case 2:
                 shuzhiIndexsL.Add(1);
                 shuzhiIndexsR.Add(2);
-                var g = CreateShuZhi(2, last);
-                shuzhiLs.Add(g);
+                shuzhiLs.Add(CreateShuZhi(2, last));
                 shuzhiRs.Add(CreateShuZhi(3, last));
                 break;
             case 3:
