@@ -48,10 +48,10 @@ public class PTstartPanel : MonoBehaviour
         }
     }
 
-    void Click(Transform go, object[] obj)
+    void Click(Transform go, object[] args)
     {
         audioManager.GetInstance().PlayButtonClick();
-        curIndex = (int)obj[0];
+        curIndex = (int)args[0];
         if (PlayerPrefs.GetInt("PTGame_" + (curIndex), 0) == 1)
         {
             seleOBJ.gameObject.SetActive(true);
