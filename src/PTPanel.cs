@@ -142,8 +142,8 @@ public class PTPanel : uiPanelBase
         go.SetAsLastSibling();
         Vector2 mouse = Input.mousePosition;
         Vector2 world;
-        bool return_b = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, canvas.worldCamera, out world);
-        if (return_b)
+        bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, canvas.worldCamera, out world);
+        if (success)
         {
             offset = go.GetComponent<RectTransform>().anchoredPosition - world;
         }
@@ -213,8 +213,8 @@ public class PTPanel : uiPanelBase
     {
         Vector2 mouse = Input.mousePosition;
         Vector2 world;
-        bool return_b = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, canvas.worldCamera, out world);
-        if (return_b)
+        bool success = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, mouse, canvas.worldCamera, out world);
+        if (success)
         {
             go.GetComponent<RectTransform>().anchoredPosition = offset + world;
         }
