@@ -393,27 +393,27 @@ public class clothesStore : MonoBehaviour
         int EXID = 0;
         int HatID = 0;
         int HZID = 0;
-        foreach (CLOTHES itemData in avatar.CurShowClothesItemList)
+        foreach (CLOTHES clothesItem in avatar.CurShowClothesItemList)
         {
-            if (itemData.Position == 2)
+            if (clothesItem.Position == (int)E_equipPos.皮肤)
             {
-                piFuID = itemData.itemID;
+                piFuID = clothesItem.itemID;
             }
-            else if (itemData.Position == 5)
+            else if (clothesItem.Position == (int)E_equipPos.眼睛)
             {
-                EyeID = itemData.itemID;
+                EyeID = clothesItem.itemID;
             }
-            else if (itemData.Position == 3)
+            else if (clothesItem.Position == (int)E_equipPos.眼镜)
             {
-                EXID = itemData.itemID;
+                EXID = clothesItem.itemID;
             }
-            else if (itemData.Position == 4)
+            else if (clothesItem.Position == (int)E_equipPos.头饰)
             {
-                HatID = itemData.itemID;
+                HatID = clothesItem.itemID;
             }
-            else if (itemData.Position == 6)
+            else if (clothesItem.Position == (int)E_equipPos.胡子)
             {
-                HZID = itemData.itemID;
+                HZID = clothesItem.itemID;
             }
         }
         clothes.SetCatPiFu(bady, piFuID);
