@@ -424,14 +424,14 @@ public class decorateManager : MonoBehaviour
         return null;
     }
 
-    public void showSeleItem(decorateItem tr, int itemID, int index)
+    public void showSeleItem(decorateItem item, int itemID, int index)
     {
-        if (curShowdecorateItem != null && curShowdecorateItem != tr)
+        if (curShowdecorateItem != null && curShowdecorateItem != item)
         {
 
             curShowdecorateItem.initShow();
         }
-        curShowdecorateItem = tr;
+        curShowdecorateItem = item;
         ItemShowRoot.gameObject.SetActive(true);
         Util.DoBtnAnim(ItemShowRoot, 0.15f);
         this.itemID = itemID;
