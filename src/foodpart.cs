@@ -35,7 +35,7 @@ public class foodpart : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		content_oldX = (this.content as RectTransform).sizeDelta.x;
+		content_oldX = this.content.sizeDelta.x;
 		this.avatar = GameManager.entityManager.Player as Avatar;
 		this.transform.DOLocalMoveY(0, 0.5f).SetEase(Ease.OutBack).OnKill(delegate ()
 		{
