@@ -15,8 +15,8 @@ public class NeedSeepPanel : uiPanelBase
         root = transform.Find("root");
         root.DOScale(1, 0.5f).SetEase(Ease.OutBack).OnKill(() =>
         {
-            Util.DoBtnAnim(CloseBtn, value: 0.15f);
-            Util.DoBtnAnim(buyBtn, value: 0.15f);
+            Util.DoBtnAnim(CloseBtn, 0.15f);
+            Util.DoBtnAnim(buyBtn, 0.15f);
         });
         EventInterface.AddOnEvent(buyBtn, Click);
         EventInterface.AddOnEvent(CloseBtn, CloseBtnClick);
