@@ -102,36 +102,36 @@ public class openTVPanel : uiPanelBase
 	}
 	void randomItem()
 	{
-		int num = UnityEngine.Random.Range(0, 10);
-		if (num>=0&&num<=2)
+		int roll = UnityEngine.Random.Range(0, 10);
+		if (roll>=0&&roll<=2)
         {
 			showGift(string.Empty, 10, 0);
 			(GameManager.entityManager.Player as Avatar).AddGolds(10);
 		}
         else 
 		{
-			if (num>=3&&num<=4)
+			if (roll>=3&&roll<=4)
             {
 				showGift(string.Empty, 20, 0);
 				(GameManager.entityManager.Player as Avatar).AddGolds(20);
 			}
 			else
             {
-				if (num >= 5 && num <= 6)
+				if (roll >= 5 && roll <= 6)
 				{
 					showGift(string.Empty, 2, 1);
 					(GameManager.entityManager.Player as Avatar).AddGem(2);
 				}
 				else
                 {
-					if (num==7)
+					if (roll==7)
                     {
 						showGift(string.Empty, 5, 1);
 						(GameManager.entityManager.Player as Avatar).AddGem(5);
 					}
 					else
                     {
-						if (num==8)
+						if (roll==8)
                         {
 							int itemID = 10000 + UnityEngine.Random.Range(0,29);
 							int itemNum = UnityEngine.Random.Range(1, 4);
