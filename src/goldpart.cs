@@ -36,7 +36,7 @@ public class goldpart : MonoBehaviour
 		EventInterface.AddOnEvent(buyGemBtn11, this.click);
 		EventInterface.AddOnEvent(buyGemBtn1, this.click);
 		EventInterface.AddOnEvent(buyADBtn1, this.click);
-		EventInterface.AddOnEvent(lookADBtn, this.click1);
+		EventInterface.AddOnEvent(lookADBtn, this.lookADClick);
 		avatar = GameManager.entityManager.Player as Avatar;
         this.transform.DOLocalMoveY(0, 0.5f).SetEase(Ease.OutBack).OnKill(delegate ()
         {
@@ -125,7 +125,7 @@ public class goldpart : MonoBehaviour
 	}
 
 
-	void click1(Transform tr)
+	void lookADClick(Transform tr)
 	{
 		if (tr==this.lookADBtn)
 		{
@@ -140,8 +140,8 @@ public class goldpart : MonoBehaviour
 	{
         TDGManager.GetInstance().AddEvent("商店看广告获取金币");
         PlayerPrefs.SetInt("lastLook_goldStore", WTime.instance.curTime);
-		int num = UnityEngine.Random.Range(0, 4);
-		if (num == 0)
+		int roll = UnityEngine.Random.Range(0, 4);
+		if (roll == 0)
         {
 			(GameManager.entityManager.Player as Avatar).AddGem(5);
 			GameObject item = Util.Load("panel/GetItemPanel", uiManager.instance.transform);
