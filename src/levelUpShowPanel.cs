@@ -173,7 +173,7 @@ public class levelUpShowPanel : uiPanelBase
         {
             if (decorateItemRoot == null)
             {
-                decorateItemRoot = UnityEngine.Object.Instantiate(profb);
+                decorateItemRoot = Instantiate(profb);
                 decorateItemRoot.SetParent(Content, false);
                 decorateItemRoot.Find("root/Image/Text").GetComponent<Text>().text = "家具";
                 decorateItemRoot.Find("root/Image").GetComponent<Image>().sprite = allIcon[0];
@@ -276,7 +276,7 @@ public class levelUpShowPanel : uiPanelBase
         {
             if (t == null)
             {
-                t = UnityEngine.Object.Instantiate(profb);
+                t = Instantiate(profb);
                 t.SetParent(Content, false);
                 t.Find("root/Image/Text").GetComponent<Text>().text = getFoodItemTypeName(index);
                 t.Find("root/Image").GetComponent<Image>().sprite = FoodallIcon[index - 2];
@@ -333,7 +333,7 @@ public class levelUpShowPanel : uiPanelBase
         {
             if (t == null)
             {
-                t = UnityEngine.Object.Instantiate(profb);
+                t = Instantiate(profb);
                 t.SetParent(Content, false);
                 t.Find("root/Image/Text").GetComponent<Text>().text = getItemTypeName(index);
                 t.Find("root/Image").GetComponent<Image>().sprite = allIcon[index];
