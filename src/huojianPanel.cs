@@ -54,8 +54,8 @@ public class huojianPanel : MonoBehaviour
             timeGo = new GameObject();
         }
 
-        TextAsset ff = Resources.Load<TextAsset>("Data/pipiboxlist");
-        string csv = ff.text;
+        TextAsset boxTx = Resources.Load<TextAsset>("Data/pipiboxlist");
+        string csv = boxTx.text;
 
         pipiboxlist = csv.Split('\n');
 
@@ -155,25 +155,22 @@ public class huojianPanel : MonoBehaviour
     {
         string[] strs = pipiboxlist[id + 1].Split('\t');
         int coin = int.Parse(strs[1]);
-        int coin2 = (int)(coin * UnityEngine.Random.Range(1.0f, 2.0f));
 
-        return coin2;
+        return (int)(coin * UnityEngine.Random.Range(1.0f, 2.0f));
 
     }
     public int GetGem(int id)
     {
         string[] strs = pipiboxlist[id + 1].Split('\t');
-        int coin = int.Parse(strs[2]);
-        int coin2 = (int)(coin * UnityEngine.Random.Range(1.0f, 2.0f));
+        int gem = int.Parse(strs[2]);
 
-        return coin2;
+        return (int)(gem * UnityEngine.Random.Range(1.0f, 2.0f));
     }
     public int GetItem(int id)//通用物品id 没有选装备的物品选一个
     {
-        int ss = UnityEngine.Random.Range(3, 8);
+        int column = UnityEngine.Random.Range(3, 8);
         string[] strs = pipiboxlist[id + 1].Split('\t');
-        int coin = int.Parse(strs[ss]);
-        return coin;
+        return int.Parse(strs[column]);
     }
 
     public int GetBoxItemCount(int id)
@@ -336,8 +333,8 @@ public class huojianPanel : MonoBehaviour
                     tr.GetChild(1).Find("获得").GetComponent<Text>().text = string.Empty;
                 } else {
                     string[] strs = jiajiinfos[UnityEngine.Random.Range(1,jiajiinfos.Length)].Split('\t');
-                    List<int> buyCloList = MeiRiTaskManager.instance.avatar.buyDecorateItemList;
-                    if (buyCloList.Contains(int.Parse(strs[0]))) {
+                    List<int> buyDecorateList = MeiRiTaskManager.instance.avatar.buyDecorateItemList;
+                    if (buyDecorateList.Contains(int.Parse(strs[0]))) {
                         print(2);
                         tr.GetChild(1).Find("重复1").gameObject.SetActive(true);
                         avatar.AddGem(15);
