@@ -211,9 +211,9 @@ public class MeiRiTaskManager : MonoBehaviour {
 			meiRiDajiangPanel.Find("获得").GetComponent<Text>().text = "获得";
 		} else {
 			string[] strs = jiajiinfos[UnityEngine.Random.Range(1, jiajiinfos.Length)].Split('\t');
-			List<int> buyCloList = MeiRiTaskManager.instance.avatar.buyDecorateItemList;
+			List<int> buyDecorateList = MeiRiTaskManager.instance.avatar.buyDecorateItemList;
 			
-			if (buyCloList.Contains(int.Parse(strs[0]))) {
+			if (buyDecorateList.Contains(int.Parse(strs[0]))) {
 				print(2);
 				meiRiDajiangPanel.Find("重复获得1").gameObject.SetActive(true);
 				MeiRiTaskManager.instance.avatar.AddGem(15);
