@@ -37,12 +37,12 @@ public class levelItem : MonoBehaviour {
 	}
 
 	public void SetItem(int level){
-		ArrayList item1 = readLevelData.getInfo (level);
+		ArrayList items = readLevelData.getInfo (level);
 		for (int i = 1; i < itemshow.childCount; i++) {//滚动复用时先藏起上一级的奖励
 			itemshow.GetChild (i).gameObject.SetActive (false);
 		}
 		for (int i = 0; i < 2; i++) {
-			string str = item1 [i].ToString ();
+			string str = items [i].ToString ();
 			if (str != "null") {
 			
 				string[] s = str.Split ('|');
@@ -72,7 +72,7 @@ public class levelItem : MonoBehaviour {
 			}
 		}
 
-		string str2 = item1 [2].ToString ();
+		string str2 = items [2].ToString ();
 		if (str2 != "null") {
 			string[] s2 = str2.Split ('|');
 
