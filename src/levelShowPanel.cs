@@ -25,23 +25,23 @@ public class levelShowPanel : uiPanelBase
         EventInterface.AddOnEvent(CloseBtn, Click);
         int idx = ((Avatar)GameManager.entityManager.Player).level;
         print(idx);
-        int nextIdx = idx % 9;
-        int fd = idx / 9;
-        float md = idx / 9f - fd;
+        int column = idx % 9;
+        int row = idx / 9;
+        float offset = idx / 9f - row;
         if(idx < 3)
         {
-            md = 0;
-        }else if(nextIdx < 5)
+            offset = 0;
+        }else if(column < 5)
         {
-            md = -(nextIdx * 0.1f);
+            offset = -(column * 0.1f);
         }
         else
         {
-            md = md / 2f;
+            offset = offset / 2f;
         }
         
-        print(md);
-        infinityScrollView.JumpToIndex(fd, md);
+        print(offset);
+        infinityScrollView.JumpToIndex(row, offset);
         Util.DoBtnAnim(ShopBtn, 0.15f);
         Util.DoBtnAnim(gameBtn, 0.15f);
         Util.DoBtnAnim(scene6Btn, 0.15f);
