@@ -150,10 +150,10 @@ public class QianDao : MonoBehaviour
         getCount = count;
         ShowGetBtn();
     }
-    public void GetItemBtn(int count)
+    public void GetItemBtn(int itemID)
     {
         qdType = 3;
-        item = count;
+        item = itemID;
         ShowGetBtn();
     }
     public void SetCount(int c) {
