@@ -116,10 +116,10 @@ public class zhuanpanPanel : uiPanelBase
         canLookAD = true;
     }
 
-    public void ZpWorkEnd(string name)
+    public void ZpWorkEnd(string indexText)
     {
         working = false;
-        int index = int.Parse(name);
+        int index = int.Parse(indexText);
         ZpGeft curGft = allGeft[index];
         Vector3 lpos = Vector3.zero;
         if (curGft.itemName == "宝石")
